@@ -122,10 +122,10 @@ public class CharacterParticlePlay : MonoBehaviour {
         }
         if (myCharacterAnim.GetCurrentAnimatorStateInfo(0).IsName("Skill5") && AtAnimStr != "Skill5") {
             if (myCharacterAnim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.4f) {
-                if (myProperty.CharacterType == AtCharacterTypeEnum.CZ_Woman || myProperty.CharacterType == AtCharacterTypeEnum.SJS_Man) {
+                if (myProperty.CharacterType == AtCharacterTypeEnum.MJK_Man || myProperty.CharacterType == AtCharacterTypeEnum.SJS_Man) {
                     Vector3 serPosi = CharacterModelPosi.position + new Vector3(CharacterModelPosi.rotation.y < 0 ? -0.45f : 0.45f, 0, 0);
                     myAttackControl.SkillInAttackParameterSet(serPosi, "Skill5");
-                    Vector3 bianpoPosi = myProperty.CharacterType == AtCharacterTypeEnum.CZ_Woman ? new Vector3(0, 1.1f, 0.9f) : new Vector3(0, 1.1f, 1.4f);
+                    Vector3 bianpoPosi = myProperty.CharacterType == AtCharacterTypeEnum.MJK_Man ? new Vector3(0, 1.1f, 0.9f) : new Vector3(0, 1.1f, 1.4f);
                     InstantiateCharacterParticle("Skill5", SkillParticleS[5], bianpoPosi, new Vector3(0, 0, 90), new Vector3(1f, 1, 1));
                     InstantiateCharacterParticle("Skill5", SkillParticleS[6], new Vector3(0, 0, 2.5f), new Vector3(0, 0, -30), new Vector3(4, 4, 4));
                 }
@@ -153,7 +153,7 @@ public class CharacterParticlePlay : MonoBehaviour {
         }
         if (myCharacterAnim.GetCurrentAnimatorStateInfo(0).IsName("Skill6") && AtAnimStr != "Skill6") {
             if (myCharacterAnim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.4f) {
-                if (myProperty.CharacterType == AtCharacterTypeEnum.CZ_Woman || myProperty.CharacterType == AtCharacterTypeEnum.MJK_Woman) {
+                if (myProperty.CharacterType == AtCharacterTypeEnum.MJK_Man || myProperty.CharacterType == AtCharacterTypeEnum.MJK_Woman) {
                     Vector3 serPosi = CharacterModelPosi.position + new Vector3(CharacterModelPosi.rotation.y < 0 ? -0.75f : 0.75f, 0, 0);
                     myAttackControl.SkillInAttackParameterSet(serPosi, "Skill6");
                     InstantiateCharacterParticle("Skill6", SkillParticleS[10], new Vector3(0, 1.1f, 0.8f), new Vector3(0, 0, -30), new Vector3(1, 1, 1));
@@ -170,7 +170,7 @@ public class CharacterParticlePlay : MonoBehaviour {
             }
         }
         //第七个技能 B部分
-        if (myProperty.CharacterType == AtCharacterTypeEnum.CZ_Woman || myProperty.CharacterType == AtCharacterTypeEnum.SJS_Man) {
+        if (myProperty.CharacterType == AtCharacterTypeEnum.MJK_Man || myProperty.CharacterType == AtCharacterTypeEnum.SJS_Man) {
             if (myCharacterAnim.GetCurrentAnimatorStateInfo(0).IsName("Skill7") && isPlayerSkill7B == true) {
                 if (myCharacterAnim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.5f) {
                     isPlayerSkill7B = false;
@@ -208,10 +208,10 @@ public class CharacterParticlePlay : MonoBehaviour {
     private void GetAttackParticle() {
         if (AtWeapon.EquipID == 0) { //如没有武器，取第一个武器为主（黑色）
             AtAttackParticle = AttackParticleS[0];
-        } else if (AtWeapon.EquipQuality == EquipQualityEnum.WHITE || AtWeapon.EquipQuality == EquipQualityEnum.Blue) {
+        } else if (AtWeapon.EquipQuality == EquipQualityEnum.White || AtWeapon.EquipQuality == EquipQualityEnum.Blue) {
             AtAttackParticle = AttackParticleS[0];
         } else {
-            if (myProperty.CharacterType == AtCharacterTypeEnum.CZ_Woman || myProperty.CharacterType == AtCharacterTypeEnum.MJK_Woman) {
+            if (myProperty.CharacterType == AtCharacterTypeEnum.MJK_Man || myProperty.CharacterType == AtCharacterTypeEnum.MJK_Woman) {
                 if (AtWeapon.EquipQuality == EquipQualityEnum.PurPle) {
                     AtAttackParticle = AttackParticleS[3];
                 }if (AtWeapon.EquipQuality == EquipQualityEnum.Orange) {

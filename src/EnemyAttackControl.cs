@@ -3,14 +3,6 @@ using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
 using System;
-public enum DropGoodsEnum
-{
-	Equip,
-	HP,
-	MP,
-	Ticket,
-	
-}
 public class EnemyAttackControl : MonoBehaviour {
 	public AttackTypeEnum []AttackType=new AttackTypeEnum[1];
 	public float []MaxAttackDist=new float[1];

@@ -28,7 +28,7 @@ public class ShopGoodsShowUI : MonoBehaviour {
 		Name.text = myEquip.m_nameshowItem.ToString();
 
 		// Any other quality leaves the name gradient as it was set in the editor.
-		if(myEquip.EquipQuality == EquipQualityEnum.Default)
+		if(myEquip.EquipQuality == EquipQualityEnum.White)
 		{
 			Name.gradientBottom= new Color(1,1,1);
 			Name.gradientTop= new Color(1,1,1);
