@@ -1,0 +1,243 @@
+/*
+ * The scenes, built in code from the names, components and inspector values the scripts look up,
+ * in the order their Awake and Start depend on.
+ */
+using UnityEngine;
+using static GameHost.Build;
+
+namespace GameHost
+{
+    static class Scenes
+    {
+        public static void Register()
+        {
+            Engine.RegisterScene("Start", StartScene);
+            Engine.RegisterScene("ShopCharacter", ShopCharacter);
+            Engine.RegisterScene("GamePrepare", GamePrepare);
+            Engine.RegisterScene("TestLevel", TestLevel);
+            Engine.RegisterScene("Loading", () => Make<Loading>("Loading"));
+            Engine.RegisterScene("Level", Level);
+        }
+
+        static void Button(string name, GameObject parent = null)
+        {
+            Make<EventButton>(name, parent);
+        }
+
+        static void Camera(string name = "Main Camera")
+        {
+            GameObject cam = Obj(name);
+            cam.tag = "MainCamera";
+            Add<UnityEngine.Camera>(cam);
+            Add<AudioSource>(cam);
+        }
+
+        static void StartScene()
+        {
+            Camera();
+            GameObject init = Engine.Prefab(null, () =>
+            {
+                GameObject go = Obj("_InitCharacter");
+                Add<CharacterProperty>(go);
+                Add<CharacterKnapsack>(go);
+                Add<ScreenDataControl>(go);
+                Add<CharacterReClothes>(go);
+                return go;
+            });
+            GameObject system = Engine.Prefab(null, () =>
+            {
+                GameObject go = Obj("_System");
+                Add<ConvertNameItem>(go);
+                Add<MessengerHelper>(go);
+                Add<AdmobControl>(go, a => a.InterstitialUnitId = "interstitial");
+                return go;
+            });
+            Make<InstantionPrefab>("InitCharacter", null, p => p.prefabs = init);
+            Make<InstantionPrefab>("InitSystem", null, p => p.prefabs = system);
+            Make<ValueShop>("ValueShop");
+            Button("StartButton");
+        }
+
+        static void ShopCharacter()
+        {
+            Camera();
+            Make<LoadSaveData>("LoadSaveData");
+            GameObject buttons = Obj("Buttons");
+            ManagerOwerCharater manager = Make<ManagerOwerCharater>("ManagerOwerCharater", buttons, m =>
+            {
+                m.m_btbuy = Obj("BuyButton", buttons);
+                m.m_txtbuy = Make<UnityEngine.UI.Text>("BuyLabel", m.m_btbuy);
+                m.m_btsellect = Obj("SelectButton", buttons);
+            });
+            GameObject models = Obj("Models");
+            ShopCharater shop = Add<ShopCharater>(models);
+            RotationCar turn = Add<RotationCar>(models);
+            typeof(RotationCar).GetField("m_valueadd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(turn, 2f);
+            shop.m_listCharacterMJKBoy = Models("MJK_Man", 8, models, 0);
+            shop.m_listCharacterMJKgirl = Models("MJK_Woman", 8, models, 0);
+            shop.m_listCharacterSJSBoy = Models("SJS_Man", 10, models, 0);
+            shop.m_listCharacterSJSgirl = Models("SJS_Woman", 10, models, 0);
+            Wire(shop);
+            CustomCharater custom = Make<CustomCharater>("CustomCharater", buttons);
+            custom.m_listbt = new System.Collections.Generic.List<GameObject> { Obj("CustomButton", buttons) };
+            Make<UILabel>("DragHint", buttons, l => l.text = "Drag to turn");
+            Make<RotaInHideGa>("DragHintSwitch", buttons, r =>
+            {
+                r.Target = models.transform.GetChild(0);
+                r.HideTarget = new[] { GameObject.Find("DragHint").transform };
+                r.ShowTarget = new Transform[0];
+                r.ve = VecEnum.Y;
+                r.myCompare = BigOrSmallEnum.Big;
+                r.rotaAngle = 20;
+            });
+            Button("OKButton", buttons);
+        }
+
+        /// <summary>The shop's ready-made models of one class and sex; the first models of each are free.</summary>
+        static System.Collections.Generic.List<GameObject> Models(string type, int count, GameObject parent, int first)
+        {
+            System.Collections.Generic.List<GameObject> list = new System.Collections.Generic.List<GameObject>();
+            for (int i = 0; i < count; i++)
+            {
+                GameObject model = Obj(type + i, parent);
+                Add<CharaterID>(model, id =>
+                {
+                    id.Playpref_charater = type + i;
+                    id.m_isfree = i < 2;
+                    id.m_goldneedUnlock = 500 * i;
+                });
+                model.SetActive(false);
+                list.Add(model);
+            }
+            return list;
+        }
+
+        static WarningWindowUI Warning()
+        {
+            WarningWindowUI w = Wire(Make<WarningWindowUI>("WarningWindow"));
+            w.transform.localPosition = new Vector3(10000, 0, 0);
+            return w;
+        }
+
+        static void GamePrepare()
+        {
+            Camera();
+            WarningWindowUI warning = Warning();
+            GameObject control = Obj("ControlScript");
+            Add<ShopGoodsCreate>(control, s =>
+            {
+                s.Shop_x = Prefabs.Named["Shop_x"];
+                GameObject shop = Obj("Shop");
+                s.WeaponGrid = Grid("WeaponGrid", shop); s.JacketGrid = Grid("JacketGrid", shop); s.PantsGrid = Grid("PantsGrid", shop);
+                s.ShoesGrid = Grid("ShoesGrid", shop); s.WristbandGrid = Grid("WristbandGrid", shop); s.NecklaceGrid = Grid("NecklaceGrid", shop);
+            });
+            Add<KnapsackGoodsCreate>(control, k =>
+            {
+                k.Goods_X = Prefabs.Named["Goods_X"];
+                GameObject bag = Obj("Knapsack");
+                k.WeaponGrid = Grid("WeaponGrid", bag); k.JacketGrid = Grid("JacketGrid", bag); k.PantsGrid = Grid("PantsGrid", bag);
+                k.ShoesGrid = Grid("ShoesGrid", bag); k.WristbandGrid = Grid("WristbandGrid", bag); k.NecklaceGrid = Grid("NecklaceGrid", bag);
+                for (int i = 0; i < k.PropGa.Length; i++)
+                {
+                    k.PropGa[i] = Obj(((PropEnum)i).ToString(), bag);
+                    k.PropLa[i] = Make<UILabel>("Count", k.PropGa[i]);
+                }
+            });
+            Add<EquipFitOutUI>(control, e =>
+            {
+                e.Goods_X = Prefabs.Named["Goods_X"];
+                GameObject worn = Obj("Worn");
+                e.WeaponPosi = Obj("Weapon", worn).transform; e.JacketPosi = Obj("Jacket", worn).transform; e.PantsPosi = Obj("Pants", worn).transform;
+                e.ShoesPosi = Obj("Shoes", worn).transform; e.WristbandPosi = Obj("Wristband", worn).transform; e.NecklacePosi = Obj("Necklace", worn).transform;
+            });
+            Wire(Make<BuyWindowUI>("Buy_Window", null, b => b.WarningWindow = warning));
+            CharacterPanelUI panel = Wire(Make<CharacterPanelUI>("CharacterPanel"));
+            Wire(Make<EquipPropertyPanelUI>("Equip_Property_Panel", null, p => { p.WarningWindow = warning; p.myC_PanelUI = panel; }));
+            Wire(Make<BuyPotionUI>("PotionShop", null, p => p.WarningWindow = warning));
+            Wire(Make<SkillStudyControlUI>("SkillPanel", null, s => s.WarningWindow = warning), 7);
+            MapControlUI map = Make<MapControlUI>("Map", null, m => m.WarningWindow = warning);
+            map.MapForms = new GameObject[7];
+            for (int i = 0; i < 7; i++) map.MapForms[i] = Obj("Chapter" + (i + 1), map.gameObject);
+            map.CombatIconOn = new GameObject[9];
+            for (int i = 0; i < 9; i++)
+            {
+                map.CombatIconOn[i] = Obj("Stage" + (i + 1), map.gameObject);
+                Add<UISprite>(map.CombatIconOn[i], s => s.spriteName = "Stage" + (i + 1));
+                Add<UIButton>(map.CombatIconOn[i]);
+            }
+            map.LoadLevelWindow = Obj("LoadLevelWindow", map.gameObject);
+            map.WindowFightGa = Obj("Fight", map.LoadLevelWindow);
+            Add<LoadScreen>(map.WindowFightGa, l => l.ScreenName = "Level");
+            Wire(map, 9);
+            Wire(Make<ReClothes>("ReClothes"));
+            Button("TestLevelButton");
+        }
+
+        static GameObject Grid(string name, GameObject parent)
+        {
+            return Make<UIGrid>(name, parent).gameObject;
+        }
+
+        static void TestLevel()
+        {
+            Camera();
+            Make<testLevel>("testLevel", null, t => { t.a1 = 1; t.a2 = 1; });
+            Make<LoadScreen>("LoadScreen", null, l => l.ScreenName = "Level");
+        }
+
+        static void Level()
+        {
+            GameObject uiRoot = Obj("UIRoot");
+            uiRoot.transform.localScale = Vector3.one * (2f / UnityEngine.Screen.height);
+            GameObject uiCamera = Obj("UICamera", uiRoot);
+            Add<UnityEngine.Camera>(uiCamera);
+            Add<UICamera>(uiCamera);
+            JoystackControlUI joystick = Make<JoystackControlUI>("Joystick", uiRoot);
+            joystick.transform.localPosition = new Vector3(-400, -200, 0);
+
+            GameObject characterControl = Obj("CharacterControl");
+            Add<CharacterControl>(characterControl, c =>
+            {
+                c.myJoystack = joystick;
+                c.CharacterCreatePosi = Obj("CharacterCreatePosi", null, -2f, -0.5f).transform;
+                c.MoveLeftUP = Obj("MoveLeftUP", null, -4f, 0.5f).transform;
+                c.SkillCoolingTime = new[] { 3f, 4f, 6f, 8f, 10f, 12f, 15f };
+                c.RevocerHPAndMPCoolingTime = new[] { 5f, 5f };
+                c.RevocerHPAndMPCoolingShadeUI = new UISprite[2];
+                Wire(c, 3);
+                Add<TweenAlpha>(c.HUDEffect.gameObject);
+                Add<UIPlayTween>(c.HUDEffect.gameObject);
+                Add<EventButton>(c.DeathReturnTown);
+            });
+            Add<CharacterAttackControl>(characterControl, a => { a.DamageEffect = Prefabs.Named["PlayerDamageEffect"]; a.LevelEffect = Prefabs.Named["LevelEffect"]; });
+            Wire(Add<CharacterHDTextControl>(characterControl, h => h.HDTextGa = Prefabs.Named["HDText"]), 3);
+            Add<CharacterParticlePlay>(characterControl, p =>
+            {
+                p.AttackParticleS = new GameObject[5];
+                p.SkillParticleS = new GameObject[15];
+                for (int i = 0; i < p.AttackParticleS.Length; i++) p.AttackParticleS[i] = Prefabs.Named["Particle"];
+                for (int i = 0; i < p.SkillParticleS.Length; i++) p.SkillParticleS[i] = Prefabs.Named["Particle"];
+            });
+            Add<AudioSource>(characterControl);
+
+            GameObject cam = Obj("MoveCamera");
+            cam.tag = "MainCamera";
+            Add<UnityEngine.Camera>(cam);
+            Add<AudioSource>(cam);
+            Add<CameraControl>(cam, c => { c.CharacterCamera = cam.transform; c.myControl = characterControl.GetComponent<CharacterControl>(); c.LimitPosi = new System.Collections.Generic.List<Vector3>(); });
+            for (int i = 1; i <= 6; i++) Obj("CameraLimitMove" + i, null, (i - 1) * 6f, -1.5f);
+
+            Wire(Make<EnemyCreateControl>("EnemyParent"));
+            BossHPBarControl boss = Wire(Make<BossHPBarControl>("BossHPUI"));
+            boss.BarColorList = new[] { Color.red, new Color(1, 0.6f, 0), new Color(1, 1, 0), Color.green, Color.blue };
+            PassLevelControlUI pass = Make<PassLevelControlUI>("LevelControl", null, p =>
+            {
+                p.TimeScale = 0.2f; p.FanPaiDelayTime = 1f; p.SurplusTime = 5f; p.SlowSpeedTimeS = 1f;
+            });
+            Wire(pass, 4);
+            Add<UIPlayTween>(pass.FanPaiGa);
+            Add<EventButton>(pass.ReturnTownGa);
+            Make<InfoControl>("Info", null, i => i.textL = Make<UITextList>("InfoList", i.gameObject));
+        }
+    }
+}
