@@ -225,7 +225,7 @@ namespace GameHost
             Add<UnityEngine.Camera>(cam);
             Add<AudioSource>(cam);
             Add<CameraControl>(cam, c => { c.CharacterCamera = cam.transform; c.myControl = characterControl.GetComponent<CharacterControl>(); c.LimitPosi = new System.Collections.Generic.List<Vector3>(); });
-            for (int i = 1; i <= 6; i++) Obj("CameraLimitMove" + i, null, (i - 1) * 6f, -1.5f);
+            for (int i = 1; i <= 6; i++) Obj("CameraLimitMove" + i, null, (i - 1) * 2.5f, -1.5f);
 
             Wire(Make<EnemyCreateControl>("EnemyParent"));
             BossHPBarControl boss = Wire(Make<BossHPBarControl>("BossHPUI"));

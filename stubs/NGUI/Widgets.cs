@@ -86,7 +86,16 @@ public class UITextList : MonoBehaviour
 
 public class UICamera : MonoBehaviour
 {
-    public static Camera currentCamera { get { return Camera.main; } }
+    /// <summary>The camera of the active UI camera object, else the main camera.</summary>
+    public static Camera currentCamera
+    {
+        get
+        {
+            foreach (GameObject go in Engine.SceneObjects)
+                if (go.activeInHierarchy && go.GetComponent<UICamera>() != null) return go.GetComponent<Camera>();
+            return Camera.main;
+        }
+    }
 }
 
 public abstract class UITweener : MonoBehaviour

@@ -26,6 +26,9 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by game scripts; Unity logs them and goes on, so does this.</summary>
         public static int Errors;
 
+        /// <summary>The objects of the loaded scenes, kept ones included, in creation order.</summary>
+        public static GameObject[] SceneObjects { get { return sceneObjects.ToArray(); } }
+
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
         /// <summary>Builds a prefab: objects created by build are in no scene, never found, woken or updated.</summary>

@@ -32,8 +32,18 @@ namespace UnityEngine
             }
         }
 
+        public void SetParent(Transform value, bool worldPositionStays)
+        {
+            if (worldPositionStays) { parent = value; return; }
+            List<Component> before = Engine.LiveBehaviours(gameObject);
+            SetParentLocal(value);
+            Engine.Switched(before, Engine.LiveBehaviours(gameObject));
+        }
+
         internal void SetParentLocal(Transform value)
         {
+            for (Transform t = value; t != null; t = t.parentTransform)
+                if (t == this) { Debug.LogError("Can't parent " + name + " under itself"); return; }
             if (parentTransform != null) parentTransform.children.Remove(this);
             parentTransform = value;
             if (value != null) value.children.Add(this);

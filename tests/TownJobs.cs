@@ -1,0 +1,161 @@
+/*
+ * The town and shop jobs, started as a player starts them through the host's scenes.
+ */
+using System.Collections.Generic;
+using GameHost;
+using UnityEngine;
+using Xunit;
+using static GameTests.Play;
+
+namespace GameTests
+{
+    public class TownJobs
+    {
+        static CharacterProperty Player { get { return Get<CharacterProperty>("_InitCharacter"); } }
+        static CharacterKnapsack Bag { get { return Get<CharacterKnapsack>("_InitCharacter"); } }
+
+        [Fact]
+        public void NewGameStartsWithGoldAndSkillsAndAStartLater_BringsProgressBack()
+        {
+            ToTown();
+            Assert.Equal(2000, Player.Gold);
+            Assert.Equal(1, Player.C_property.Level);
+            Assert.Equal("Skill1", PlayerPrefs.GetString("Skill1IsShortcuts"));
+            Assert.Equal("Skill2", PlayerPrefs.GetString("Skill2IsShortcuts"));
+            Do("click Shop_x(Clone) BuyEquipGoods", "click Buy_Window ButtonEquipYes", "click PotionShop BuyHPPotion", "frames 2",
+               "click Goods_X(Clone) ShowProperty", "click Equip_Property_Panel FitOutIsPutEquip", "frames 1");
+            int gold = Player.Gold;
+            Equip worn = Bag.GetEquipList(EquipTypeEnum.Weapon)[0];
+
+            NewGame(Prefs);
+            Do("click StartButton OpenScene ShopCharacter", "frames 2", "click OKButton OpenScene GamePrepare", "frames 3");
+            Assert.Equal(gold, Player.Gold);
+            Assert.Equal(1, Bag.PropItem[(int)PropEnum.HPPotion]);
+            Equip back = Bag.GetEquipList(EquipTypeEnum.Weapon)[0];
+            Assert.Equal(worn.EquipName, back.EquipName);
+            Assert.Equal(worn.EquipFixedPropertyValue, back.EquipFixedPropertyValue);
+            Assert.Equal(worn.IsFitOut, back.IsFitOut);
+        }
+
+        [Fact]
+        public void PickingAFighterSavesItAndAPaidModelShowsItsPrice()
+        {
+            NewGame();
+            Do("click StartButton OpenScene ShopCharacter", "frames 2", "click Models ChangerMJKorSJS true", "click Models ChangeBoyOrGirl true");
+            ShopCharater shop = Get<ShopCharater>("Models");
+            Assert.Equal("MJK_Man0", shop.m_currcharater.name);
+            Do("click Models ClickNextCharater", "click Models ClickNextCharater", "frames 1");
+            Assert.Equal("MJK_Man2", shop.m_currcharater.name);
+            Assert.Equal("Buy 1000$", Label("Buttons/BuyButton/BuyLabel"));
+            Assert.Null(Commands.Find("SelectButton"));
+            Do("click Models ClickBackCharater", "click Models SetValueCharaterbuyOK", "click OKButton OpenScene GamePrepare", "frames 10");
+            Assert.Equal(AtCharacterTypeEnum.MJK_Man, Player.CharacterType);
+            Assert.Equal(1, PlayerPrefs.GetInt("IdSCharacter"));
+        }
+
+        [Fact]
+        public void WearingAWeaponRaisesAttackOnThePanelAndSellingPaysForIt()
+        {
+            ToTown();
+            string attack = Label("CharacterPanel/GJLLabel");
+            Do("click Shop_x(Clone) BuyEquipGoods", "click Buy_Window ButtonEquipYes", "frames 2");
+            Equip bought = Bag.GetEquipList(EquipTypeEnum.Weapon)[0];
+            Do("click Goods_X(Clone) ShowProperty");
+            if (bought.EquipLevel <= Player.C_property.Level)
+            {
+                Do("click Equip_Property_Panel FitOutIsPutEquip", "frames 1");
+                Assert.NotEqual(attack, Label("CharacterPanel/GJLLabel"));
+            }
+            int gold = Player.Gold;
+            Do("click Goods_X(Clone) ShowProperty", "click Equip_Property_Panel SaleEquip", "frames 1");
+            Assert.Equal(gold + bought.SellPrice, Player.Gold);
+            Assert.Empty(Bag.GetEquipList(EquipTypeEnum.Weapon));
+        }
+
+        [Fact]
+        public void BuyingEquipmentTakesTheGoldAndRefillsTheShop_TooLittleGoldWarns()
+        {
+            ToTown();
+            Shop(out int count, out Equip first);
+            Do("click Shop_x(Clone) BuyEquipGoods", "click Buy_Window ButtonEquipYes", "frames 2");
+            Assert.Equal(2000 - first.BuyPrice, Player.Gold);
+            Assert.Single(Bag.GetEquipList(EquipTypeEnum.Weapon));
+            Shop(out int after, out Equip _);
+            Assert.Equal(count, after);
+            Player.Gold = 0;
+            Do("click Shop_x(Clone) BuyEquipGoods", "click Buy_Window ButtonEquipYes");
+            Assert.Equal("Not enough gold！", Label("WarningWindow/Content"));
+        }
+
+        static void Shop(out int count, out Equip first)
+        {
+            count = 0; first = null;
+            foreach (Transform t in Commands.Find("Shop").transform.GetChild(0))
+            {
+                if (first == null) first = t.GetComponent<Equip>();
+                count++;
+            }
+        }
+
+        [Fact]
+        public void PotionsCostByLevelAndStopAtTen()
+        {
+            ToTown();
+            Assert.Equal("Gold：250", Label("PotionShop/Golds"));
+            for (int i = 0; i < 8; i++) Do("click PotionShop BuyHPPotion");
+            Assert.Equal(0, Player.Gold);
+            Assert.Equal(8, Bag.PropItem[0]);
+            Do("click PotionShop BuyMPPotion");
+            Assert.Equal("Not enough gold！", Label("WarningWindow/Content"));
+            Player.Gold = 5000;
+            Do("click PotionShop BuyHPPotion", "click PotionShop BuyHPPotion", "click PotionShop BuyHPPotion");
+            Assert.Equal(10, Bag.PropItem[0]);
+            Assert.Equal("The number of HP vials reaches its maximum!", Label("WarningWindow/Content"));
+        }
+
+        [Fact]
+        public void LearningASkillCostsItsGoldAndAShortcutLeavesItsOtherSlot()
+        {
+            ToTown();
+            Player.Gold = 100;
+            Do("click SkillPanel OnClickSkill2", "click SkillPanel LearnSkillButton");
+            Assert.StartsWith("Not enough gold", Label("WarningWindow/Content"));
+            Player.Gold = 5000;
+            Do("click SkillPanel OnClickSkill3", "click SkillPanel LearnSkillButton");
+            Assert.Equal(3500, Player.Gold);
+            Assert.Equal("Yes", PlayerPrefs.GetString("Skill3"));
+            Do("click SkillPanel OnClickSkill1", "click SkillPanel ClickPlaceSkillIcon", "click SkillPanel SaveShortcutsSkill2");
+            Assert.Equal("Skill1", PlayerPrefs.GetString("Skill2IsShortcuts"));
+            Assert.Equal("", PlayerPrefs.GetString("Skill1IsShortcuts"));
+        }
+
+        [Fact]
+        public void DressingUpRebuildsThePreviewAndTheBattleModelFollows()
+        {
+            ToTown();
+            Do("frames 5", "click ReClothes ClickMJK", "click ReClothes SetMan", "frames 1");
+            Assert.Equal(AtCharacterTypeEnum.MJK_Man, Player.CharacterType);
+            string hair = Commands.Find("CharacterPrefabModel").GetComponent<CharacterAutoReClothes>().HairMesh.mesh.name;
+            Do("click ReClothes UpHairModel", "frames 1");
+            Assert.NotEqual(hair, Commands.Find("CharacterPrefabModel").GetComponent<CharacterAutoReClothes>().HairMesh.mesh.name);
+        }
+
+        [Fact]
+        public void TheMapOpensByProgressAndFightLoadsTheStageThroughLoading()
+        {
+            ToTown();
+            Do("click Map OnClickBigLevelA");
+            Assert.NotNull(Commands.Find("Stage1"));
+            Assert.Null(Commands.Find("Stage2"));
+            Do("click Map OnClickLittleLevelA");
+            Assert.Equal("1-1", Label("Map/WindowLoadLevelLab"));
+            Do("click Map UpRankLevel", "click Map UpRankLevel", "click Map UpRankLevel", "click Map LoadLevel");
+            Assert.Equal("GamePrepare", Application.loadedLevelName);
+            Do("click Map DownRankLevel", "click Map DownRankLevel", "click Map DownRankLevel", "click Map LoadLevel", "frames 1");
+            Assert.Equal("Loading", Application.loadedLevelName);
+            Do("frames 2");
+            Assert.Equal("Level", Application.loadedLevelName);
+            Assert.Equal(0, Engine.Errors);
+        }
+    }
+}
