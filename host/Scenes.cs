@@ -208,6 +208,7 @@ namespace GameHost
                 Add<TweenAlpha>(c.HUDEffect.gameObject);
                 Add<UIPlayTween>(c.HUDEffect.gameObject);
                 Add<EventButton>(c.DeathReturnTown);
+                c.DeathReturnTown.SetActive(false);
             });
             Add<CharacterAttackControl>(characterControl, a => { a.DamageEffect = Prefabs.Named["PlayerDamageEffect"]; a.LevelEffect = Prefabs.Named["LevelEffect"]; });
             Wire(Add<CharacterHDTextControl>(characterControl, h => h.HDTextGa = Prefabs.Named["HDText"]), 3);

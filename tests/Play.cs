@@ -19,6 +19,7 @@ namespace GameTests
             Prefs = prefs ?? Path.GetTempFileName();
             if (prefs == null) File.Delete(Prefs);
             Program.Start(Prefs);
+            UnityEngine.Random.InitState(7);
         }
 
         public static string Do(params string[] commands)

@@ -77,8 +77,9 @@ namespace GameTests
         {
             ToTown();
             Shop(out int count, out Equip first);
+            Player.Gold = 5000;
             Do("click Shop_x(Clone) BuyEquipGoods", "click Buy_Window ButtonEquipYes", "frames 2");
-            Assert.Equal(2000 - first.BuyPrice, Player.Gold);
+            Assert.Equal(5000 - first.BuyPrice, Player.Gold);
             Assert.Single(Bag.GetEquipList(EquipTypeEnum.Weapon));
             Shop(out int after, out Equip _);
             Assert.Equal(count, after);
