@@ -51,11 +51,12 @@ namespace GameHost
 
         /// <summary>
         /// Fills the empty public UI fields of c (labels, sprites, bars, plain objects, transforms) with
-        /// child objects named after them; an empty array gets n entries. Fields the inspector hides,
-        /// and fields already set, are left as they are.
+        /// child objects named after them (children of under when given); an empty array gets n entries.
+        /// Fields the inspector hides, and fields already set, are left as they are.
         /// </summary>
-        public static T Wire<T>(T c, int n = 0) where T : Component
+        public static T Wire<T>(T c, int n = 0, GameObject under = null) where T : Component
         {
+            GameObject parent = under ?? c.gameObject;
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 if (f.IsDefined(typeof(HideInInspector), false)) continue;
@@ -66,12 +67,12 @@ namespace GameHost
                     Array a = value as Array;
                     if (a == null || a.Length == 0) a = Array.CreateInstance(t.GetElementType(), n);
                     for (int i = 0; i < a.Length; i++)
-                        if (a.GetValue(i) == null) a.SetValue(New(t.GetElementType(), f.Name + (i + 1), c.gameObject), i);
+                        if (a.GetValue(i) == null) a.SetValue(New(t.GetElementType(), f.Name + (i + 1), parent), i);
                     f.SetValue(c, a);
                 }
                 else if (Fillable(t) && (value == null || !(UnityEngine.Object)value))
                 {
-                    f.SetValue(c, New(t, f.Name, c.gameObject));
+                    f.SetValue(c, New(t, f.Name, parent));
                 }
             }
             return c;

@@ -98,7 +98,7 @@ namespace GameHost
             return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>The active labels, sprites and bars, "path: value" a line; windows moved aside are off screen.</summary>
+        /// <summary>The active labels, sprites, bars and text lists, "path: value" a line; windows moved aside are off screen.</summary>
         public static string Screen()
         {
             StringBuilder text = new StringBuilder();
@@ -109,7 +109,9 @@ namespace GameHost
                 UISprite sprite = go.GetComponent<UISprite>();
                 UIProgressBar bar = go.GetComponent<UIProgressBar>();
                 UnityEngine.UI.Text uiText = go.GetComponent<UnityEngine.UI.Text>();
+                UITextList list = go.GetComponent<UITextList>();
                 string value = label != null ? label.text
+                    : list != null ? string.Join(" | ", list.lines)
                     : uiText != null ? uiText.text
                     : bar != null ? bar.value.ToString("0.00", CultureInfo.InvariantCulture)
                     : sprite != null ? "[" + sprite.spriteName + (sprite.fillAmount < 1f ? " " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "") + "]"

@@ -63,6 +63,15 @@ namespace GameHost
             Named["Shade"] = Engine.Prefab(null, () => Obj("Shade"));
             Named["ShadePosiY"] = Engine.Prefab(null, () => Obj("ShadePosiY"));
             foreach (string e in new[] { "DamageEffect", "LevelEffect", "PlayerDamageEffect", "DropEffect", "Particle" }) Effect(e);
+            Named["EnemyParticle"] = Engine.Prefab(null, () => Make<EnemyParticleInit>("EnemyParticle", null, p => Add<DelayedDisable>(p.gameObject, d => d.delayedTime = 0.5f)).gameObject);
+            Named["Arrow"] = Engine.Prefab(null, () =>
+            {
+                GameObject arrow = Make<EnemyParticleInit>("Arrow", null, p => p.OffsetPist = new Vector3(0, 0, 0.3f)).gameObject;
+                Add<DelayedDisable>(arrow, d => d.delayedTime = 1.5f);
+                Add<Flight>(arrow);
+                Add<EnemyMoveAttack>(arrow, m => m.MovePosi = arrow.transform);
+                return arrow;
+            });
             Named["HDText"] = Engine.Prefab(null, () => { HPTextUI t = Make<HPTextUI>("HDText"); t.label = Add<UILabel>(t.gameObject); Add<DelayedDisable>(t.gameObject, d => d.delayedTime = 1f); return t.gameObject; });
             Named["HDBar"] = Engine.Prefab(null, () => Wire(Make<HPBarUI>("HDBar")).gameObject);
 
@@ -138,7 +147,7 @@ namespace GameHost
                 a.MaxAttackDist = states.ConvertAll(s => float.Parse(s.GetAttribute("Lenght")) - 0.1f).ToArray();
                 a.AttackNameStr = states.ConvertAll(s => s.Name).ToArray();
                 a.AttackAnimPlayerTime = states.ConvertAll(s => 0.3f).ToArray();
-                a.AttackParticle = states.ConvertAll(s => Named["Particle"]).ToArray();
+                a.AttackParticle = states.ConvertAll(s => Named[s.GetAttribute("Damage") == "" ? "Arrow" : "EnemyParticle"]).ToArray();
                 a.DamageEffect = Named["DamageEffect"];
                 a.DropGoodsUIGa = drops;
             });
@@ -146,5 +155,11 @@ namespace GameHost
             Body(root, Enemy());
             return root;
         }
+    }
+
+    /// <summary>The flight of an arrow, which a clip plays in the game: forward at a steady speed.</summary>
+    class Flight : MonoBehaviour
+    {
+        void Update() { transform.position += transform.rotation * new Vector3(0, 0, 4f * Time.deltaTime); }
     }
 }

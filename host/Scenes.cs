@@ -229,13 +229,16 @@ namespace GameHost
             for (int i = 1; i <= 6; i++) Obj("CameraLimitMove" + i, null, (i - 1) * 2.5f, -1.5f);
 
             Wire(Make<EnemyCreateControl>("EnemyParent"));
-            BossHPBarControl boss = Wire(Make<BossHPBarControl>("BossHPUI"));
+            BossHPBarControl boss = Make<BossHPBarControl>("BossHPUI", null, b => b.ShowGa = Obj("ShowGa", b.gameObject));
+            Wire(boss, 0, boss.ShowGa);
             boss.BarColorList = new[] { Color.red, new Color(1, 0.6f, 0), new Color(1, 1, 0), Color.green, Color.blue };
             PassLevelControlUI pass = Make<PassLevelControlUI>("LevelControl", null, p =>
             {
                 p.TimeScale = 0.2f; p.FanPaiDelayTime = 1f; p.SurplusTime = 5f; p.SlowSpeedTimeS = 1f;
+                p.FanPaiGa = Obj("FanPaiGa", p.gameObject);
+                p.ReturnTownGa = Obj("ReturnTownGa", p.gameObject);
             });
-            Wire(pass, 4);
+            Wire(pass, 4, pass.FanPaiGa);
             Add<UIPlayTween>(pass.FanPaiGa);
             Add<EventButton>(pass.ReturnTownGa);
             Make<InfoControl>("Info", null, i => i.textL = Make<UITextList>("InfoList", i.gameObject));

@@ -1,6 +1,7 @@
 /*
  * The battle jobs in stage 1-1, started as a player starts them through the host's scenes.
  */
+using System.Linq;
 using GameHost;
 using UnityEngine;
 using Xunit;
@@ -10,7 +11,11 @@ namespace GameTests
 {
     public class LevelJobs
     {
-        static CharacterControl Fighter { get { return Get<CharacterControl>("CharacterControl"); } }
+        static CharacterProperty Player { get { return Get<CharacterProperty>("_InitCharacter"); } }
+
+        static CharacterKnapsack Bag() { return Get<CharacterKnapsack>("_InitCharacter"); }
+
+        static bool Shows(string text) { return Commands.Screen().Contains(text); }
 
         [Fact]
         public void TheHudShowsHpMpLevelAndTheShortcutSkills()
@@ -34,6 +39,67 @@ namespace GameTests
             Assert.True(Fighter.AtCharacterPrefab.transform.position.x > x + 3f);
             Assert.True(Commands.Find("MoveCamera").transform.position.x > 0f);
             Assert.NotEmpty(GameObject.FindGameObjectsWithTag("EnemyTag"));
+            Assert.Equal(0, Engine.Errors);
+        }
+
+        [Fact]
+        public void AttacksInReachTakeMonsterHpWithNumbers()
+        {
+            ToStage();
+            Fight(() => System.Array.Exists(Monsters(), m => m.GetComponentInChildren<HPTextControl>() != null && Shows(m.name + "/HP/Bar/bar: 0.")));
+            Assert.Matches("HDText: (Critical|Hit)?-[0-9]+", Commands.Screen());
+            Assert.Equal(0, Engine.Errors);
+        }
+
+        [Fact]
+        public void MonstersGetAngryChaseAndHitTheFighterBack()
+        {
+            ToStage();
+            Fight(() => Monsters().Length > 0);
+            Do("release");
+            for (int i = 0; i < 60 && Label("CharacterControl/HPLabel") == "92/92"; i++) Do("frames 30");
+            Assert.NotEqual("92/92", Label("CharacterControl/HPLabel"));
+            Assert.Contains(Monsters(), m => m.GetComponent<EnemyAI>().IsEnrage);
+            Assert.Matches("HDText: (Dodge|Critical-[0-9]+|-[0-9]+)", Commands.Screen());
+            Assert.Equal(0, Engine.Errors);
+        }
+
+        [Fact]
+        public void KillsGiveExperienceAndALevel_DropsArePickedUpAndTold()
+        {
+            ToTown();
+            Player.C_property.AddExp(Player.C_property.MaxExp - 1);
+            Do("click Map OnClickBigLevelA", "click Map OnClickLittleLevelA", "click Map LoadLevel", "frames 3");
+            Fight(() => Shows("CharacterControl/LevelLabel: LV.2") && Commands.Find("DropGoods(Clone)") == null && EnemyCreateControl.EnemtSumNumBer == 0, 400);
+            Assert.Equal("LV.2", Label("CharacterControl/LevelLabel"));
+            Assert.Contains("Monster Small dragon death", Label("Info/InfoList"));
+            Assert.Matches("Picked up|Backpack is full", Label("Info/InfoList"));
+            Assert.Equal(0, Engine.Errors);
+        }
+
+        [Fact]
+        public void TheBossFallsTheStageClearsAndTheRewardCardsPay()
+        {
+            ToTown();
+            Player.C_property.AddExp(20000);
+            Player.AddGold(5000);
+            Do("click Map OnClickBigLevelA", "click Map OnClickLittleLevelA", "click Map LoadLevel", "frames 3");
+            Fight(() => Commands.Find("FanPaiGa") != null);
+            Assert.Equal("Boss：LV.3", Label("BossHPUI/ShowGa/BossName"));
+            Assert.Equal(1, PlayerPrefs.GetInt("PassLittleLevel"));
+            int gold = Player.Gold, items = Bag().KnapsackAtSize.Sum();
+            Do("click LevelControl Common2");
+            Assert.True(Player.Gold > gold || Bag().KnapsackAtSize.Sum() == items + 1);
+            Assert.NotEqual("", Label("LevelControl/FanPaiGa/CommonGoodsName2"));
+            gold = Player.Gold; items = Bag().KnapsackAtSize.Sum();
+            Do("click LevelControl Advanced3");
+            Assert.Equal(gold - (Player.C_property.Level * 150 + 200), Player.Gold);
+            Assert.Equal(items + 1, Bag().KnapsackAtSize.Sum());
+            Assert.StartsWith("Remaining time", Label("LevelControl/FanPaiGa/SurplusTimeLabel"));
+            Do("frames 200");
+            Assert.Null(Commands.Find("FanPaiGa"));
+            Do("click ReturnTownGa OpenScene GamePrepare", "frames 3", "click Map OnClickBigLevelA");
+            Assert.NotNull(Commands.Find("Stage2"));
             Assert.Equal(0, Engine.Errors);
         }
 

@@ -1,7 +1,9 @@
 /*
  * Test helper: starts the game through the host with a fresh save file and plays commands.
  */
+using System;
 using System.IO;
+using System.Linq;
 using GameHost;
 using UnityEngine;
 using Xunit;
@@ -41,6 +43,40 @@ namespace GameTests
         {
             ToTown();
             Do("click Map OnClickBigLevelA", "click Map OnClickLittleLevelA", "click Map LoadLevel", "frames 3");
+        }
+
+        public static CharacterControl Fighter { get { return Get<CharacterControl>("CharacterControl"); } }
+
+        public static GameObject[] Monsters()
+        {
+            return GameObject.FindGameObjectsWithTag("EnemyTag").Concat(GameObject.FindGameObjectsWithTag("BossTag"))
+                .Where(e => !e.GetComponent<EnemyAI>().Death).ToArray();
+        }
+
+        /// <summary>
+        /// Plays as a player until done: steers the joystick to the nearest living monster (else a drop
+        /// close by, else to the right) and attacks once it is in reach, facing it.
+        /// </summary>
+        public static void Fight(Func<bool> done, int steps = 2000)
+        {
+            for (int i = 0; i < steps && !done() && !Fighter.Death; i++)
+            {
+                Vector3 me = Fighter.AtCharacterPrefab.transform.position;
+                GameObject target = Monsters().OrderBy(e => Mathf.Abs(e.transform.position.x - me.x)).FirstOrDefault();
+                Vector3 to = target != null ? target.transform.position : me + new Vector3(3f, 0, 0);
+                if (target == null)
+                    foreach (GameObject go in Engine.SceneObjects)
+                        if (go.activeInHierarchy && go.GetComponent<DropGoods>() != null && Mathf.Abs(go.transform.position.x - me.x) < 3f) to = go.transform.position;
+                float dx = to.x + (target == null ? 0f : to.x > me.x ? -0.5f : 0.5f) - me.x, dy = to.y - me.y;
+                if (target != null && Mathf.Abs(dx) < 0.25f && Mathf.Abs(dy) < 0.15f)
+                {
+                    Do("release", "frames 1");
+                    if (to.x > me.x != Fighter.AtCharacterPrefab.transform.rotation.y > 0) Do(to.x > me.x ? "touch 340 160" : "touch 140 160", "frames 1", "release");
+                    Do("click CharacterControl AttackTrueUI", "frames 10", "click CharacterControl AttackFalseUI");
+                }
+                else Do("touch " + (240 + (Mathf.Abs(dx) < 0.1f ? 0 : Math.Sign(dx) * 100)) + " " + (160 + (Mathf.Abs(dy) < 0.07f ? 0 : Math.Sign(dy) * 100)), "frames 2");
+            }
+            Do("release");
         }
 
         public static T Get<T>(string name) where T : Component
