@@ -62,7 +62,15 @@ namespace GameHost
             Named.Clear();
             Named["Shade"] = Engine.Prefab(null, () => Obj("Shade"));
             Named["ShadePosiY"] = Engine.Prefab(null, () => Obj("ShadePosiY"));
-            foreach (string e in new[] { "DamageEffect", "LevelEffect", "PlayerDamageEffect", "DropEffect", "Particle" }) Effect(e);
+            foreach (string e in new[] { "LevelEffect", "PlayerDamageEffect", "DropEffect", "Particle" }) Effect(e);
+            Named["DamageEffect"] = Engine.Prefab(null, () => Make<RandomInitRotation>("DamageEffect", null, r =>
+            {
+                Add<DelayedDisable>(r.gameObject, d => d.delayedTime = 0.5f);
+                r.objectTran = r.transform;
+                r.RotaZ = true;
+                r.ScaleXMin = r.ScaleYMin = r.ScaleZMin = 0.8f;
+                r.ScaleXMax = r.ScaleYMax = r.ScaleZMax = 1.2f;
+            }).gameObject);
             Named["EnemyParticle"] = Engine.Prefab(null, () => Make<EnemyParticleInit>("EnemyParticle", null, p => Add<DelayedDisable>(p.gameObject, d => d.delayedTime = 0.5f)).gameObject);
             Named["Arrow"] = Engine.Prefab(null, () =>
             {

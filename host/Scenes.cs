@@ -83,7 +83,7 @@ namespace GameHost
             Make<UILabel>("DragHint", buttons, l => l.text = "Drag to turn");
             Make<RotaInHideGa>("DragHintSwitch", buttons, r =>
             {
-                r.Target = models.transform.GetChild(0);
+                r.Target = shop.m_listCharacterSJSgirl[0].transform;
                 r.HideTarget = new[] { GameObject.Find("DragHint").transform };
                 r.ShowTarget = new Transform[0];
                 r.ve = VecEnum.Y;

@@ -68,12 +68,13 @@ namespace GameTests
         public void KillsGiveExperienceAndALevel_DropsArePickedUpAndTold()
         {
             ToTown();
+            Player.C_property.Level = 5;
             Player.C_property.AddExp(Player.C_property.MaxExp - 1);
             Do("click Map OnClickBigLevelA", "click Map OnClickLittleLevelA", "click Map LoadLevel", "frames 3");
-            Fight(() => Shows("CharacterControl/LevelLabel: LV.2") && Commands.Find("DropGoods(Clone)") == null && EnemyCreateControl.EnemtSumNumBer == 0, 400);
-            Assert.Equal("LV.2", Label("CharacterControl/LevelLabel"));
+            Fight(() => Shows("LevelLabel: LV.6") && Label("Info/InfoList").Contains("Picked up"));
+            Assert.Equal("LV.6", Label("CharacterControl/LevelLabel"));
             Assert.Contains("Monster Small dragon death", Label("Info/InfoList"));
-            Assert.Matches("Picked up|Backpack is full", Label("Info/InfoList"));
+            Assert.Contains("Picked up", Label("Info/InfoList"));
             Assert.Equal(0, Engine.Errors);
         }
 

@@ -2,6 +2,7 @@
  * The town and shop jobs, started as a player starts them through the host's scenes.
  */
 using System.Collections.Generic;
+using System.Linq;
 using GameHost;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,64 @@ namespace GameTests
             Assert.Equal(worn.EquipName, back.EquipName);
             Assert.Equal(worn.EquipFixedPropertyValue, back.EquipFixedPropertyValue);
             Assert.Equal(worn.IsFitOut, back.IsFitOut);
+        }
+
+        [Fact]
+        public void TheCharacterPanelShowsClassLevelAndStatsAndFollowsALevelUp()
+        {
+            ToTown();
+            Do("frames 5", "click CharacterPanel UpdatePropertyUI");
+            Assert.Equal("LV1 Assassin", Label("CharacterPanel/CharacterTypeAndLevelLabel"));
+            Assert.Equal("92/92", Label("CharacterPanel/HPLabel"));
+            Assert.Equal("0/151", Label("CharacterPanel/EXPLabel"));
+            Assert.Equal("Strength：9", Label("CharacterPanel/MightLabel"));
+            Assert.Equal(14, Commands.Screen().Split('\n').Count(l => l.StartsWith("CharacterPanel/") && l.Contains("：")));
+            Player.C_property.AddExp(200);
+            Do("click CharacterPanel UpdatePropertyUI");
+            Assert.Equal("LV2 Assassin", Label("CharacterPanel/CharacterTypeAndLevelLabel"));
+            Assert.Equal("49/308", Label("CharacterPanel/EXPLabel"));
+            Assert.NotEqual("Strength：9", Label("CharacterPanel/MightLabel"));
+        }
+
+        [Fact]
+        public void SceneHelpersDoWhatTheirHeadersSay()
+        {
+            NewGame();
+            Do("click StartButton OpenScene ShopCharacter", "frames 2");
+            Assert.NotNull(Commands.Find("DragHint"));
+            Do("touch 900 400", "frames 1", "touch 800 400", "frames 15", "release", "frames 1");
+            Assert.Null(Commands.Find("DragHint"));
+            Do("click OKButton OpenScene Start", "frames 2");
+            Assert.Single(Engine.SceneObjects, o => o.name == "_InitCharacter");
+            Do("click StartButton CloseGamobject InitSystem");
+            Assert.Null(Commands.Find("InitSystem"));
+
+            Do("click StartButton OpenScene ShopCharacter", "frames 2", "click OKButton OpenScene GamePrepare", "frames 3");
+            Do("click TestLevelButton OpenScene TestLevel", "frames 2");
+            Assert.Empty(Get<ScreenDataControl>("_InitCharacter").AtLevelMonsters);
+            Do("click testLevel LoadLevel", "click LoadScreen LoadGameScreen", "frames 4");
+            Assert.Equal("Level", Application.loadedLevelName);
+            Assert.Equal(2, Get<ScreenDataControl>("_InitCharacter").AtLevelMonsters.Count);
+            Transform model = Fighter.AtCharacterPrefab.transform;
+            Transform shade = model.GetComponentInChildren<ShadeCreate>().Shade.transform;
+            shade.parent.localPosition = new Vector3(0, 0.5f, 0);
+            Do("frames 1");
+            Assert.Equal(model.position.y, shade.position.y, 3);
+            Do("click CharacterControl PlayerLevelEffect", "frames 1");
+            GameObject glow = Get<CharacterAttackControl>("CharacterControl").LevelEffect;
+            Assert.True(glow.activeSelf);
+            Do("frames 20");
+            Assert.False(glow.activeSelf);
+            Fight(() => Monsters().Length > 0);
+            Do("frames 1", "click " + Monsters()[0].name + " PlayerDamageEffect", "frames 1");
+            Transform spark = Monsters()[0].GetComponent<EnemyAttackControl>().DamageEffect.transform;
+            Assert.InRange(spark.localScale.x, 0.8f, 1.2f);
+            Assert.NotEqual(Vector3.one, spark.localScale);
+
+            Commands.Find("_System").SetActive(false);
+            int gold = Get<CharacterProperty>("_InitCharacter").Gold;
+            Messenger.Broadcast<int>("AddGold", 100);
+            Assert.Equal(gold, Get<CharacterProperty>("_InitCharacter").Gold);
         }
 
         [Fact]

@@ -45,9 +45,14 @@ namespace UnityEngine
             finally { MakingPrefab = was; }
         }
 
-        /// <summary>Clears every object, scene and prefab, for a fresh start in one process.</summary>
+        /// <summary>Clears every object, scene and prefab, for a fresh start in one process; old objects compare null.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in sceneObjects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             sceneObjects.Clear(); behaviours.Clear(); scenes.Clear(); prefabs.Clear(); doomed.Clear();
             pendingScene = null; pendingOperation = null; deferWake = 0; Errors = 0;
             Time.Reset(); Input.Reset();
