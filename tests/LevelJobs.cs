@@ -20,6 +20,7 @@ namespace GameTests
         [Fact]
         public void TheHudShowsHpMpLevelAndTheShortcutSkills()
         {
+            ToTown();
             ToStage();
             Assert.Equal("Level", Application.loadedLevelName);
             Assert.Equal("92/92", Label("CharacterControl/HPLabel"));
@@ -32,6 +33,7 @@ namespace GameTests
         [Fact]
         public void WalkingRightMovesTheFighterAndTheCameraAndBringsTheFirstMonsters()
         {
+            ToTown();
             ToStage();
             float x = Fighter.AtCharacterPrefab.transform.position.x;
             Assert.Empty(GameObject.FindGameObjectsWithTag("EnemyTag"));
@@ -45,6 +47,7 @@ namespace GameTests
         [Fact]
         public void AttacksInReachTakeMonsterHpWithNumbers()
         {
+            ToTown();
             ToStage();
             Fight(() => System.Array.Exists(Monsters(), m => m.GetComponentInChildren<HPTextControl>() != null && Shows(m.name + "/HP/Bar/bar: 0.")));
             Assert.Matches("HDText: (Critical|Hit)?-[0-9]+", Commands.Screen());
@@ -54,6 +57,7 @@ namespace GameTests
         [Fact]
         public void MonstersGetAngryChaseAndHitTheFighterBack()
         {
+            ToTown();
             ToStage();
             Fight(() => Monsters().Length > 0);
             Do("release");
@@ -67,13 +71,17 @@ namespace GameTests
         [Fact]
         public void KillsGiveExperienceAndALevel_DropsArePickedUpAndTold()
         {
-            ToTown();
-            Player.C_property.Level = 5;
+            ToTown(5);
             Player.C_property.AddExp(Player.C_property.MaxExp - 1);
-            Do("click Map OnClickBigLevelA", "click Map OnClickLittleLevelA", "click Map LoadLevel", "frames 3");
-            Fight(() => Shows("LevelLabel: LV.6") && Label("Info/InfoList").Contains("Picked up"));
+            ToStage();
+            Fight(() => Shows("LevelLabel: LV.6"));
             Assert.Equal("LV.6", Label("CharacterControl/LevelLabel"));
             Assert.Contains("Monster Small dragon death", Label("Info/InfoList"));
+            for (int i = 0; i < 100 && !Label("Info/InfoList").Contains("Picked up"); i++)
+            {
+                Kill(Fighter.AtCharacterPrefab.transform.position, 1f, false);
+                Fight(() => Commands.Find("DropGoods(Clone)") == null, 50);
+            }
             Assert.Contains("Picked up", Label("Info/InfoList"));
             Assert.Equal(0, Engine.Errors);
         }
@@ -81,11 +89,11 @@ namespace GameTests
         [Fact]
         public void TheBossFallsTheStageClearsAndTheRewardCardsPay()
         {
-            ToTown();
-            Player.C_property.AddExp(20000);
+            ToTown(13);
             Player.AddGold(5000);
-            Do("click Map OnClickBigLevelA", "click Map OnClickLittleLevelA", "click Map LoadLevel", "frames 3");
+            ToStage();
             Fight(() => Commands.Find("FanPaiGa") != null);
+            Do("frames 2");
             Assert.Equal("Boss：LV.3", Label("BossHPUI/ShowGa/BossName"));
             Assert.Equal(1, PlayerPrefs.GetInt("PassLittleLevel"));
             int gold = Player.Gold, items = Bag().KnapsackAtSize.Sum();
@@ -94,8 +102,10 @@ namespace GameTests
             Assert.NotEqual("", Label("LevelControl/FanPaiGa/CommonGoodsName2"));
             gold = Player.Gold; items = Bag().KnapsackAtSize.Sum();
             Do("click LevelControl Advanced3");
-            Assert.Equal(gold - (Player.C_property.Level * 150 + 200), Player.Gold);
-            Assert.Equal(items + 1, Bag().KnapsackAtSize.Sum());
+            string card = Label("LevelControl/FanPaiGa/AdvancedGoodsName3");
+            int won = card.StartsWith("Gold: ") ? int.Parse(card.Substring(6)) : 0;
+            Assert.Equal(gold - (Player.C_property.Level * 150 + 200) + won, Player.Gold);
+            Assert.Equal(won > 0 ? items : items + 1, Bag().KnapsackAtSize.Sum());
             Assert.StartsWith("Remaining time", Label("LevelControl/FanPaiGa/SurplusTimeLabel"));
             Do("frames 200");
             Assert.Null(Commands.Find("FanPaiGa"));
@@ -107,6 +117,7 @@ namespace GameTests
         [Fact]
         public void ASkillSpendsMpAndCoolsDown_APotionHealsAndIsUsedUp()
         {
+            ToTown();
             ToStage();
             Do("click CharacterControl Skill1TrueUI", "frames 40");
             Assert.Equal("53/62", Label("CharacterControl/MPLabel"));
@@ -123,6 +134,7 @@ namespace GameTests
         [Fact]
         public void DeathFadesShowsAnAdAndOffersTheWayBackToTown()
         {
+            ToTown();
             ToStage();
             System.IO.StringWriter output = new System.IO.StringWriter();
             System.IO.TextWriter was = System.Console.Out;

@@ -31,18 +31,21 @@ namespace GameTests
             return output;
         }
 
-        /// <summary>A new game, through the character shop, into the town.</summary>
-        public static void ToTown()
+        /// <summary>A new game at a level and stage progress, through the character shop, into the town.</summary>
+        public static void ToTown(int level = 1, int passBig = 1, int passLittle = 0)
         {
             NewGame();
-            Do("click StartButton OpenScene ShopCharacter", "frames 2", "click OKButton OpenScene GamePrepare", "frames 3");
+            PlayerPrefs.SetInt("PassBigLevel", passBig);
+            PlayerPrefs.SetInt("PassLittleLevel", passLittle);
+            Do("click StartButton OpenScene ShopCharacter", "frames 2");
+            if (level > 1) Get<CharacterProperty>("_InitCharacter").C_property.Level = level;
+            Do("click OKButton OpenScene GamePrepare", "frames 3");
         }
 
-        /// <summary>From the town into stage 1-1.</summary>
-        public static void ToStage()
+        /// <summary>From the town into a stage, chapter and stage counted from 1.</summary>
+        public static void ToStage(int chapter = 1, int stage = 1)
         {
-            ToTown();
-            Do("click Map OnClickBigLevelA", "click Map OnClickLittleLevelA", "click Map LoadLevel", "frames 3");
+            Do("click Map OnClickBigLevel" + (char)('A' + chapter - 1), "click Map OnClickLittleLevel" + (char)('A' + stage - 1), "click Map LoadLevel", "frames 3");
         }
 
         public static CharacterControl Fighter { get { return Get<CharacterControl>("CharacterControl"); } }
@@ -54,15 +57,16 @@ namespace GameTests
         }
 
         /// <summary>
-        /// Plays as a player until done: steers the joystick to the nearest living monster (else a drop
+        /// Plays as a player until done: steers the joystick to the nearest living monster until it dies (else a drop
         /// close by, else to the right) and attacks once it is in reach, facing it.
         /// </summary>
         public static void Fight(Func<bool> done, int steps = 2000)
         {
+            GameObject target = null;
             for (int i = 0; i < steps && !done() && !Fighter.Death; i++)
             {
                 Vector3 me = Fighter.AtCharacterPrefab.transform.position;
-                GameObject target = Monsters().OrderBy(e => Mathf.Abs(e.transform.position.x - me.x)).FirstOrDefault();
+                if (!Monsters().Contains(target)) target = Monsters().OrderBy(e => Mathf.Abs(e.transform.position.x - me.x)).FirstOrDefault();
                 Vector3 to = target != null ? target.transform.position : me + new Vector3(3f, 0, 0);
                 if (target == null)
                     foreach (GameObject go in Engine.SceneObjects)
@@ -72,11 +76,24 @@ namespace GameTests
                 {
                     Do("release", "frames 1");
                     if (to.x > me.x != Fighter.AtCharacterPrefab.transform.rotation.y > 0) Do(to.x > me.x ? "touch 340 160" : "touch 140 160", "frames 1", "release");
-                    Do("click CharacterControl AttackTrueUI", "frames 10", "click CharacterControl AttackFalseUI");
+                    Do("click CharacterControl AttackTrueUI", "frames 1", "click CharacterControl AttackFalseUI", "frames 16");
                 }
                 else Do("touch " + (240 + (Mathf.Abs(dx) < 0.1f ? 0 : Math.Sign(dx) * 100)) + " " + (160 + (Mathf.Abs(dy) < 0.07f ? 0 : Math.Sign(dy) * 100)), "frames 2");
             }
             Do("release");
+        }
+
+        /// <summary>Puts a small dragon of level 1 at a place and has it die there, as a kill does.</summary>
+        public static GameObject Kill(Vector3 at, float scale, bool boss)
+        {
+            GameObject monster = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Enemy/MicroMonsters/MicroMonsters0"));
+            monster.name = "小飞龙";
+            monster.transform.position = at;
+            monster.transform.localScale = Vector3.one * scale;
+            monster.GetComponent<EnemyProperty>().InitProperty(1, 1, 1, 1, boss, ScreenRankEnum.Common);
+            Do("frames 1");
+            monster.GetComponent<EnemyAttackControl>().Death();
+            return monster;
         }
 
         public static T Get<T>(string name) where T : Component
