@@ -88,7 +88,7 @@ public class PassLevelControlUI : MonoBehaviour
             PlayerPrefs.SetInt("PassLittleLevel", myScreenData.atLittleLevelIndex);
         }
 
-        if (myScreenData.atLittleLevelIndex > PlayerPrePassLittleLevel)
+        if (myScreenData.atBigLevelIndex == PlayerPrePassBigLevel && myScreenData.atLittleLevelIndex > PlayerPrePassLittleLevel)
         {
             PlayerPrefs.SetInt("PassLittleLevel", myScreenData.atLittleLevelIndex);
         }
