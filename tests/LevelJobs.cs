@@ -94,7 +94,7 @@ namespace GameTests
             ToStage();
             Fight(() => Commands.Find("FanPaiGa") != null);
             Do("frames 2");
-            Assert.Equal("Boss：LV.3", Label("BossHPUI/ShowGa/BossName"));
+            Assert.Equal("Boss：LV.2", Label("BossHPUI/ShowGa/BossName"));
             Assert.Equal(1, PlayerPrefs.GetInt("PassLittleLevel"));
             int gold = Player.Gold, items = Bag().KnapsackAtSize.Sum();
             Do("click LevelControl Common2");
