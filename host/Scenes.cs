@@ -73,10 +73,10 @@ namespace GameHost
             ShopCharater shop = Add<ShopCharater>(models);
             RotationCar turn = Add<RotationCar>(models);
             typeof(RotationCar).GetField("m_valueadd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(turn, 2f);
-            shop.m_listCharacterMJKBoy = Models("MJK_Man", 8, models, 0);
-            shop.m_listCharacterMJKgirl = Models("MJK_Woman", 8, models, 0);
-            shop.m_listCharacterSJSBoy = Models("SJS_Man", 10, models, 0);
-            shop.m_listCharacterSJSgirl = Models("SJS_Woman", 10, models, 0);
+            shop.m_listCharacterMJKBoy = Models("MJK_Man", 8, models);
+            shop.m_listCharacterMJKgirl = Models("MJK_Woman", 8, models);
+            shop.m_listCharacterSJSBoy = Models("SJS_Man", 10, models);
+            shop.m_listCharacterSJSgirl = Models("SJS_Woman", 10, models);
             Wire(shop);
             CustomCharater custom = Make<CustomCharater>("CustomCharater", buttons);
             custom.m_listbt = new System.Collections.Generic.List<GameObject> { Obj("CustomButton", buttons) };
@@ -94,7 +94,7 @@ namespace GameHost
         }
 
         /// <summary>The shop's ready-made models of one class and sex; the first models of each are free.</summary>
-        static System.Collections.Generic.List<GameObject> Models(string type, int count, GameObject parent, int first)
+        static System.Collections.Generic.List<GameObject> Models(string type, int count, GameObject parent)
         {
             System.Collections.Generic.List<GameObject> list = new System.Collections.Generic.List<GameObject>();
             for (int i = 0; i < count; i++)

@@ -12,8 +12,6 @@ namespace GameTests
 {
     public class BattleRules
     {
-        static CharacterProperty Player { get { return Get<CharacterProperty>("_InitCharacter"); } }
-
         static GameObject[] Texts()
         {
             return Engine.SceneObjects.Where(o => o.name == "HDText" && o.activeInHierarchy).ToArray();
@@ -140,9 +138,8 @@ namespace GameTests
         public void AFullBackpackRefusesAPickedUpPiece()
         {
             ToTown(20);
-            CharacterKnapsack bag = Get<CharacterKnapsack>("_InitCharacter");
             ToStage();
-            for (int i = 0; i < bag.KnapsackAtSize.Length; i++) bag.KnapsackAtSize[i] = bag.GetMaxKnapsackSize((EquipTypeEnum)i);
+            for (int i = 0; i < Bag.KnapsackAtSize.Length; i++) Bag.KnapsackAtSize[i] = Bag.GetMaxKnapsackSize((EquipTypeEnum)i);
             for (int i = 0; i < 100 && !Label("Info/InfoList").Contains("Backpack is full"); i++)
             {
                 Kill(Fighter.AtCharacterPrefab.transform.position, 1f, false);
@@ -150,7 +147,7 @@ namespace GameTests
             }
             Assert.Contains("Backpack is full，Pickup failed", Label("Info/InfoList"));
             Assert.DoesNotContain("equipment", Label("Info/InfoList").Replace("Drop", ""));
-            Assert.Equal(bag.GetMaxKnapsackSize(EquipTypeEnum.Weapon), bag.KnapsackAtSize[0]);
+            Assert.Equal(Bag.GetMaxKnapsackSize(EquipTypeEnum.Weapon), Bag.KnapsackAtSize[0]);
         }
     }
 }

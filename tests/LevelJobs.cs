@@ -11,10 +11,6 @@ namespace GameTests
 {
     public class LevelJobs
     {
-        static CharacterProperty Player { get { return Get<CharacterProperty>("_InitCharacter"); } }
-
-        static CharacterKnapsack Bag() { return Get<CharacterKnapsack>("_InitCharacter"); }
-
         static bool Shows(string text) { return Commands.Screen().Contains(text); }
 
         [Fact]
@@ -96,16 +92,16 @@ namespace GameTests
             Do("frames 2");
             Assert.Equal("Boss：LV.2", Label("BossHPUI/ShowGa/BossName"));
             Assert.Equal(1, PlayerPrefs.GetInt("PassLittleLevel"));
-            int gold = Player.Gold, items = Bag().KnapsackAtSize.Sum();
+            int gold = Player.Gold, items = Bag.KnapsackAtSize.Sum();
             Do("click LevelControl Common2");
-            Assert.True(Player.Gold > gold || Bag().KnapsackAtSize.Sum() == items + 1);
+            Assert.True(Player.Gold > gold || Bag.KnapsackAtSize.Sum() == items + 1);
             Assert.NotEqual("", Label("LevelControl/FanPaiGa/CommonGoodsName2"));
-            gold = Player.Gold; items = Bag().KnapsackAtSize.Sum();
+            gold = Player.Gold; items = Bag.KnapsackAtSize.Sum();
             Do("click LevelControl Advanced3");
             string card = Label("LevelControl/FanPaiGa/AdvancedGoodsName3");
             int won = card.StartsWith("Gold: ") ? int.Parse(card.Substring(6)) : 0;
             Assert.Equal(gold - (Player.C_property.Level * 150 + 200) + won, Player.Gold);
-            Assert.Equal(won > 0 ? items : items + 1, Bag().KnapsackAtSize.Sum());
+            Assert.Equal(won > 0 ? items : items + 1, Bag.KnapsackAtSize.Sum());
             Assert.StartsWith("Remaining time", Label("LevelControl/FanPaiGa/SurplusTimeLabel"));
             Do("frames 200");
             Assert.Null(Commands.Find("FanPaiGa"));
@@ -124,10 +120,10 @@ namespace GameTests
             Assert.Contains("[", Label("CharacterControl/SkillCoolingShadeUI1"));
             Do("click CharacterControl Skill1TrueUI", "frames 5");
             Assert.Equal("53/62", Label("CharacterControl/MPLabel"));
-            Get<CharacterKnapsack>("_InitCharacter").PropItem[0] = 1;
+            Bag.PropItem[0] = 1;
             Fighter.ReduceHP(60);
             Do("click CharacterControl HPRevocer", "frames 1");
-            Assert.Equal(0, Get<CharacterKnapsack>("_InitCharacter").PropItem[0]);
+            Assert.Equal(0, Bag.PropItem[0]);
             Assert.Equal("87/92", Label("CharacterControl/HPLabel"));
         }
 

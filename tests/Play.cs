@@ -38,7 +38,7 @@ namespace GameTests
             PlayerPrefs.SetInt("PassBigLevel", passBig);
             PlayerPrefs.SetInt("PassLittleLevel", passLittle);
             Do("click StartButton OpenScene ShopCharacter", "frames 2");
-            if (level > 1) Get<CharacterProperty>("_InitCharacter").C_property.Level = level;
+            if (level > 1) Player.C_property.Level = level;
             Do("click OKButton OpenScene GamePrepare", "frames 3");
         }
 
@@ -47,6 +47,10 @@ namespace GameTests
         {
             Do("click Map OnClickBigLevel" + (char)('A' + chapter - 1), "click Map OnClickLittleLevel" + (char)('A' + stage - 1), "click Map LoadLevel", "frames 3");
         }
+
+        public static CharacterProperty Player { get { return Get<CharacterProperty>("_InitCharacter"); } }
+
+        public static CharacterKnapsack Bag { get { return Get<CharacterKnapsack>("_InitCharacter"); } }
 
         public static CharacterControl Fighter { get { return Get<CharacterControl>("CharacterControl"); } }
 

@@ -12,9 +12,6 @@ namespace GameTests
 {
     public class Rules
     {
-        static CharacterProperty Player { get { return Get<CharacterProperty>("_InitCharacter"); } }
-        static CharacterKnapsack Bag { get { return Get<CharacterKnapsack>("_InitCharacter"); } }
-
         [Fact]
         public void ExperienceRaisesSeveralLevels_StopsAt80_HpMpClamp_GearAdds()
         {

@@ -12,9 +12,6 @@ namespace GameTests
 {
     public class TownJobs
     {
-        static CharacterProperty Player { get { return Get<CharacterProperty>("_InitCharacter"); } }
-        static CharacterKnapsack Bag { get { return Get<CharacterKnapsack>("_InitCharacter"); } }
-
         [Fact]
         public void NewGameStartsWithGoldAndSkillsAndAStartLater_BringsProgressBack()
         {
@@ -91,9 +88,9 @@ namespace GameTests
             Assert.NotEqual(Vector3.one, spark.localScale);
 
             Commands.Find("_System").SetActive(false);
-            int gold = Get<CharacterProperty>("_InitCharacter").Gold;
+            int gold = Player.Gold;
             Messenger.Broadcast<int>("AddGold", 100);
-            Assert.Equal(gold, Get<CharacterProperty>("_InitCharacter").Gold);
+            Assert.Equal(gold, Player.Gold);
         }
 
         [Fact]
