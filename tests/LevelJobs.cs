@@ -111,7 +111,7 @@ namespace GameTests
         }
 
         [Fact]
-        public void ASkillSpendsMpAndCoolsDown_APotionHealsAndIsUsedUp()
+        public void ASkillSpendsMpAndCoolsDown_APotionHealsAndIsUsedUp_HpAndMpRegrow()
         {
             ToTown();
             ToStage();
@@ -125,6 +125,9 @@ namespace GameTests
             Do("click CharacterControl HPRevocer", "frames 1");
             Assert.Equal(0, Bag.PropItem[0]);
             Assert.Equal("87/92", Label("CharacterControl/HPLabel"));
+            Do("frames 90");
+            Assert.Equal("90/92", Label("CharacterControl/HPLabel"));
+            Assert.Equal("56/62", Label("CharacterControl/MPLabel"));
         }
 
         [Fact]
