@@ -24,12 +24,13 @@ namespace GameHost
             Make<EventButton>(name, parent);
         }
 
-        static void Camera(string name = "Main Camera")
+        static GameObject Camera(string name = "Main Camera")
         {
             GameObject cam = Obj(name);
             cam.tag = "MainCamera";
             Add<UnityEngine.Camera>(cam);
             Add<AudioSource>(cam);
+            return cam;
         }
 
         static void StartScene()
@@ -221,10 +222,7 @@ namespace GameHost
             });
             Add<AudioSource>(characterControl);
 
-            GameObject cam = Obj("MoveCamera");
-            cam.tag = "MainCamera";
-            Add<UnityEngine.Camera>(cam);
-            Add<AudioSource>(cam);
+            GameObject cam = Camera("MoveCamera");
             Add<CameraControl>(cam, c => { c.CharacterCamera = cam.transform; c.myControl = characterControl.GetComponent<CharacterControl>(); c.LimitPosi = new System.Collections.Generic.List<Vector3>(); });
             for (int i = 1; i <= 6; i++) Obj("CameraLimitMove" + i, null, (i - 1) * 2.5f, -1.5f);
 

@@ -70,7 +70,8 @@ namespace GameTests
             for (int i = 0; i < steps && !done() && !Fighter.Death; i++)
             {
                 Vector3 me = Fighter.AtCharacterPrefab.transform.position;
-                if (!Monsters().Contains(target)) target = Monsters().OrderBy(e => Mathf.Abs(e.transform.position.x - me.x)).FirstOrDefault();
+                GameObject[] alive = Monsters();
+                if (!alive.Contains(target)) target = alive.OrderBy(e => Mathf.Abs(e.transform.position.x - me.x)).FirstOrDefault();
                 Vector3 to = target != null ? target.transform.position : me + new Vector3(3f, 0, 0);
                 if (target == null)
                     foreach (GameObject go in Engine.SceneObjects)
@@ -88,7 +89,7 @@ namespace GameTests
         }
 
         /// <summary>Puts a small dragon of level 1 at a place and has it die there, as a kill does.</summary>
-        public static GameObject Kill(Vector3 at, float scale, bool boss)
+        public static void Kill(Vector3 at, float scale, bool boss)
         {
             GameObject monster = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Enemy/MicroMonsters/MicroMonsters0"));
             monster.name = "小飞龙";
@@ -97,7 +98,6 @@ namespace GameTests
             monster.GetComponent<EnemyProperty>().InitProperty(1, 1, 1, 1, boss, ScreenRankEnum.Common);
             Do("frames 1");
             monster.GetComponent<EnemyAttackControl>().Death();
-            return monster;
         }
 
         public static T Get<T>(string name) where T : Component
