@@ -79,7 +79,7 @@ public class LoadSaveData : MonoBehaviour
 					}
 					Equip mEquip=ParseEquipSerializeData(str);
                     //添加到背包
-					myKnapsack.AddEquip(mEquip);
+					mEquip.EquipID=myKnapsack.AddEquip(mEquip);
 					if(mEquip.IsFitOut)
 					{
                      myProperty.OutEquip(mEquip);

@@ -112,6 +112,7 @@ public class ShopCharater : MonoBehaviour {
                 else
                 {
                     m_listCharacterMJKgirl[indexMJK].SetActive(true);
+                    m_rotation.m_Rotation = m_listCharacterMJKgirl[indexMJK];
                     m_currcharater = m_listCharacterMJKgirl[indexMJK];
                 }
                 break;
@@ -125,6 +126,7 @@ public class ShopCharater : MonoBehaviour {
                 if (m_isBoy)
                 {
                     m_listCharacterSJSBoy[indexSJS].SetActive(true);
+                    m_rotation.m_Rotation = m_listCharacterSJSBoy[indexSJS];
                     m_currcharater = m_listCharacterSJSBoy[indexSJS];
                 }
                 else
@@ -165,6 +167,7 @@ public class ShopCharater : MonoBehaviour {
                 else
                 {
                     m_listCharacterMJKgirl[indexMJK].SetActive(true);
+                    m_rotation.m_Rotation = m_listCharacterMJKgirl[indexMJK];
                     m_currcharater = m_listCharacterMJKgirl[indexMJK];
                 }
                 break;
@@ -239,6 +242,7 @@ public class ShopCharater : MonoBehaviour {
                 else
                 {
                     m_listCharacterMJKgirl[indexMJK].SetActive(true);
+                    m_rotation.m_Rotation = m_listCharacterMJKgirl[indexMJK];
                     m_currcharater = m_listCharacterMJKgirl[indexMJK];
                 }
                 break;
