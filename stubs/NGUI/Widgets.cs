@@ -27,7 +27,8 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName = "";
-    public float fillAmount = 1f;
+    [SerializeField] float fill = 1f;
+    public float fillAmount { get { return fill; } set { fill = Mathf.InverseLerp(0f, 1f, value); } }
 }
 
 public class UITexture : UIWidget

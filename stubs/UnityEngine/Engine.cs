@@ -83,8 +83,7 @@ namespace UnityEngine
         {
             Time.Advance(seconds);
             Behaviour[] all = behaviours.ToArray();
-            foreach (Behaviour b in all)
-                if (b.Live && !b.started) { b.started = true; Call(b, "Start"); }
+            StartNew();
             foreach (Behaviour b in all)
                 if (b.Live && b.started) Call(b, "Update");
             foreach (Behaviour b in all)
@@ -100,6 +99,13 @@ namespace UnityEngine
                 if (d.Value <= Time.time) { doomed.Remove(d); if (!d.Key.destroyed) DestroyNow(d.Key); }
             Input.EndFrame();
             if (pendingScene != null) { string name = pendingScene; pendingScene = null; LoadScene(name); }
+        }
+
+        /// <summary>Runs Start on the live behaviours that have not started: before their first Update or input.</summary>
+        public static void StartNew()
+        {
+            foreach (Behaviour b in behaviours.ToArray())
+                if (b.Live && !b.started) { b.started = true; Call(b, "Start"); }
         }
 
         static bool Ready(Coroutine c)
