@@ -1,6 +1,7 @@
 /*
  * Helpers that stand in for Unity's editor: make objects under a parent, add components with their
- * inspector values, and fill a component's empty UI fields with child objects named after them.
+ * inspector values, fill a component's empty UI fields with child objects named after them, and
+ * give a button its On Click list.
  */
 using System;
 using System.Collections;
@@ -77,5 +78,11 @@ namespace GameHost
             }
             return c;
         }
+    }
+
+    /// <summary>A button's On Click list, as the scene sets it in the inspector: a press runs it with the scene's arguments.</summary>
+    public class Press : MonoBehaviour
+    {
+        public Action onClick;
     }
 }

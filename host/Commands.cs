@@ -1,6 +1,6 @@
 /*
- * The player's commands: click a button (call a public method on an active object), touch and
- * release the screen, let frames pass, and print what the screen shows.
+ * The player's commands: click a button (press it, or call a public method on an active object),
+ * touch and release the screen, let frames pass, and print what the screen shows.
  */
 using System;
 using System.Collections.Generic;
@@ -23,17 +23,17 @@ namespace GameHost
             {
                 switch (words[0])
                 {
-                    case "click": return Click(words[1], words[2], words.Length > 3 ? words[3] : null);
+                    case "click": return Click(words[1], words.Length > 2 ? words[2] : null, words.Length > 3 ? words[3] : null);
                     case "touch": Input.Press(float.Parse(words[1]), float.Parse(words[2])); return "";
                     case "release": Input.Release(); return "";
                     case "frames": Frames(int.Parse(words[1])); return "";
-                    case "screen": return Screen();
+                    case "screen": Engine.StartNew(); return Screen();
                 }
                 return "unknown command: " + words[0];
             }
             catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
             {
-                return "usage: click NAME[#k] METHOD [ARG] | touch X Y | release | frames N | screen | quit";
+                return "usage: click NAME[#k] [METHOD [ARG]] | touch X Y | release | frames N | screen | quit";
             }
         }
 
@@ -73,21 +73,61 @@ namespace GameHost
                 foreach (GameObject g in Tree(child.gameObject)) yield return g;
         }
 
+        /// <summary>Presses a button, or calls METHOD as a button does; Unity sends no input to an object before its Start.</summary>
         static string Click(string name, string method, string arg)
         {
+            Engine.StartNew();
             GameObject go = Find(name);
             if (go == null) return "no active object " + name;
+            if (method == null) return Press(go, name);
             foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>())
             {
                 foreach (MethodInfo m in c.GetType().GetMethods())
                 {
                     if (m.Name != method || m.GetParameters().Length != (arg == null ? 0 : 1)) continue;
+                    string by;
+                    if (Scenes.PressedBy.TryGetValue(c.GetType().Name + "." + method, out by)) return "refused: " + method + " is " + string.Format(by, name);
+                    if (!Scenes.Handlers.Contains(c.GetType().Name + "." + method)) return "refused: no button calls " + method;
                     object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
-                    m.Invoke(c, args);
-                    return "";
+                    if (args != null && args[0] == null) return "no active object " + arg;
+                    return Report(() => m.Invoke(c, args));
                 }
             }
             return "no method " + method + " on " + name;
+        }
+
+        static string Press(GameObject button, string name)
+        {
+            Press press = button.GetComponent<Press>();
+            if (press == null) return name + " is no button: click " + name + " METHOD [ARG]";
+            GameObject cover = Cover(button);
+            if (cover != null) return "refused: " + name + " is covered by " + cover.name;
+            return Report(press.onClick);
+        }
+
+        /// <summary>An active collider laid over a button's row, in front of it at its place, that takes its press (a mask).</summary>
+        static GameObject Cover(GameObject button)
+        {
+            Vector3 at = button.transform.position;
+            if (button.transform.parent == null) return null;
+            foreach (Transform t in button.transform.parent)
+            {
+                BoxCollider box = t.gameObject.GetComponent<BoxCollider>();
+                Vector3 p = t.position;
+                if (box != null && t.gameObject.activeSelf && p.z < at.z && Math.Abs(p.x - at.x) <= box.size.x / 2 && Math.Abs(p.y - at.y) <= box.size.y / 2) return t.gameObject;
+            }
+            return null;
+        }
+
+        /// <summary>Runs what a press does; an exception the game throws is printed as one line, and play goes on.</summary>
+        static string Report(Action press)
+        {
+            try { press(); return ""; }
+            catch (Exception e)
+            {
+                if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+                return "error: " + e.GetType().Name + ": " + e.Message;
+            }
         }
 
         static object Convert(string arg, Type type)
@@ -98,7 +138,10 @@ namespace GameHost
             return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>The active labels, sprites, bars and text lists, "path: value" a line; windows moved aside are off screen.</summary>
+        /// <summary>
+        /// The active labels, sprites, bars, text lists and buttons, "path: value" a line, and in a fight where the fighter,
+        /// the living monsters, the drops and the camera stand; windows moved aside are off screen.
+        /// </summary>
         public static string Screen()
         {
             StringBuilder text = new StringBuilder();
@@ -114,11 +157,31 @@ namespace GameHost
                     : list != null ? string.Join(" | ", list.lines)
                     : uiText != null ? uiText.text
                     : bar != null ? bar.value.ToString("0.00", CultureInfo.InvariantCulture)
-                    : sprite != null ? "[" + sprite.spriteName + (sprite.fillAmount < 1f ? " " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "") + "]"
-                    : null;
+                    : sprite != null ? "[" + sprite.spriteName + (sprite.fillAmount < 1f ? " " + F(sprite.fillAmount) : "") + (sprite.alpha < 1f ? " alpha " + F(sprite.alpha) : "") + "]"
+                    : go.GetComponent<Press>() != null || go.GetComponent<EventButton>() != null ? "(button)"
+                    : Place(go);
                 if (value != null) text.Append(Path(go.transform)).Append(": ").Append(value).Append('\n');
             }
             return text.ToString().TrimEnd('\n');
+        }
+
+        /// <summary>In a fight, what the renderer draws where: the fighter and its facing, a living monster, a drop, the camera.</summary>
+        static string Place(GameObject go)
+        {
+            if (Application.loadedLevelName != "Level") return null;
+            Transform t = go.transform;
+            string at = " at (" + F(t.position.x) + ", " + F(t.position.y) + ")";
+            EnemyAI monster = go.GetComponent<EnemyAI>();
+            if (go.GetComponent<CharacterAutoReClothes>() != null) return "fighter" + at + " facing " + (t.rotation.y > 0 ? "right" : "left");
+            if (monster != null) return monster.Death ? null : "monster" + at;
+            if (go.GetComponent<DropGoods>() != null) return "drop" + at;
+            if (go.tag == "MainCamera" && go.GetComponent<UnityEngine.Camera>() != null) return "camera" + at;
+            return null;
+        }
+
+        static string F(float value)
+        {
+            return value.ToString("0.00", CultureInfo.InvariantCulture);
         }
 
         static bool OffScreen(Transform t)

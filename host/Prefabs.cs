@@ -106,11 +106,13 @@ namespace GameHost
             for (int n = 0; n <= 8; n++) Engine.Prefab("CharacterModel/Weapon/Orange/Weapon" + n, () => Obj("OrangeWeapon" + n));
 
             GameObject[] drops = new GameObject[4];
+            string[] dropNames = { null, "HP bottle", "Mana bottle", null };
             for (int i = 0; i < drops.Length; i++)
                 drops[i] = Engine.Prefab(null, () =>
                 {
-                    DropGoods d = Wire(Make<DropGoods>("DropGoods"));
+                    DropGoods d = Wire(Make<DropGoods>("Drop" + (DropGoodsEnum)i));
                     d.DropEffectGa = Named["DropEffect"];
+                    if (dropNames[i] != null) d.GoodsName.text = dropNames[i];
                     return d.gameObject;
                 });
 

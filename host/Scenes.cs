@@ -2,6 +2,8 @@
  * The scenes, built in code from the names, components and inspector values the scripts look up,
  * in the order their Awake and Start depend on.
  */
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -19,9 +21,53 @@ namespace GameHost
             Engine.RegisterScene("Level", Level);
         }
 
-        static void Button(string name, GameObject parent = null)
+        /// <summary>The handlers that the scenes' buttons call on the objects they name (click NAME METHOD [ARG]), by "Type.Method".</summary>
+        public static readonly HashSet<string> Handlers = new HashSet<string>();
+
+        static Scenes()
         {
-            Make<EventButton>(name, parent);
+            foreach (string list in new[] {
+                "ShopCharater ClickNextCharater ClickBackCharater ChangeBoyOrGirl ChangerMJKorSJS",
+                "ReClothes SetMan SetWoman ClickMJK ClickSJS UpModel DownModel UpHairModel DownHairModel UpHairTexture DownHairTexture",
+                "ShopGoodsShowUI BuyEquipGoods", "BuyWindowUI ButtonEquipYes ButtonNo", "BuyPotionUI BuyHPPotion BuyMPPotion", "WarningWindowUI HideWindow",
+                "KnapsackGoodsShowUI ShowProperty", "EquipPropertyPanelUI FitOutIsPutEquip SaleEquip HideEquipPropertyPanel", "CharacterPanelUI UpdatePropertyUI",
+                "SkillStudyControlUI OnClickSkill1 OnClickSkill2 OnClickSkill3 OnClickSkill4 OnClickSkill5 OnClickSkill6 OnClickSkill7 LearnSkillButton ClickPlaceSkillIcon SaveShortcutsSkill1 SaveShortcutsSkill2 SaveShortcutsSkill3 HideMenu",
+                "MapControlUI OnClickCombatIcon UpRankLevel DownRankLevel LoadLevelWindowHide", "testLevel LoadLevel", "EventButton CloseGamobject",
+                "CharacterControl AttackTrueUI AttackFalseUI Skill1TrueUI Skill2TrueUI Skill3TrueUI HPRevocer MPRevocer" })
+            {
+                string[] words = list.Split(' ');
+                for (int i = 1; i < words.Length; i++) Handlers.Add(words[0] + "." + words[i]);
+            }
+        }
+
+        /// <summary>Methods a player reaches only through a button or the store, by "Type.Method": how they are reached ({0}: the object named).</summary>
+        public static readonly Dictionary<string, string> PressedBy = new Dictionary<string, string>
+        {
+            { "EventButton.OpenScene", "what the button does: click {0}" },
+            { "LoadScreen.LoadGameScreen", "what the button does: click {0}" },
+            { "ShopCharater.SetValueCharaterbuyOK", "what SelectButton does: click SelectButton" },
+            { "CharaterID.BuyCompelete", "the store's answer once paid, not a button" },
+        };
+
+        /// <summary>A button whose On Click opens a scene.</summary>
+        static GameObject Opens(GameObject button, string scene)
+        {
+            EventButton open = Add<EventButton>(button);
+            Add<Press>(button, p => p.onClick = () => open.OpenScene(scene));
+            return button;
+        }
+
+        static GameObject Button(string name, string scene, GameObject parent = null)
+        {
+            return Opens(Obj(name, parent), scene);
+        }
+
+        /// <summary>A button whose On Click calls a method of target, which a player then reaches through the button alone.</summary>
+        static GameObject Presses(GameObject button, MonoBehaviour target, string method)
+        {
+            Add<Press>(button, p => p.onClick = (Action)Delegate.CreateDelegate(typeof(Action), target, method));
+            PressedBy[target.GetType().Name + "." + method] = button == target.gameObject ? "what the button does: click {0}" : "what " + button.name + " does: click " + button.name;
+            return button;
         }
 
         static GameObject Camera(string name = "Main Camera")
@@ -56,7 +102,7 @@ namespace GameHost
             Make<InstantionPrefab>("InitCharacter", null, p => p.prefabs = init);
             Make<InstantionPrefab>("InitSystem", null, p => p.prefabs = system);
             Make<ValueShop>("ValueShop");
-            Button("StartButton");
+            Button("StartButton", "ShopCharacter");
         }
 
         static void ShopCharacter()
@@ -79,6 +125,13 @@ namespace GameHost
             shop.m_listCharacterSJSBoy = Models("SJS_Man", 10, models);
             shop.m_listCharacterSJSgirl = Models("SJS_Woman", 10, models);
             Wire(shop);
+            Add<Press>(manager.m_btbuy, p => p.onClick = () =>
+            {
+                CharaterID model = shop.m_currcharater.GetComponent<CharaterID>();
+                if (AppStore.Buy(model.Playpref_charater, model.m_goldneedUnlock)) model.BuyCompelete();
+            });
+            EventButton select = Add<EventButton>(manager.m_btsellect);
+            Add<Press>(manager.m_btsellect, p => p.onClick = () => { shop.SetValueCharaterbuyOK(); select.OpenScene("GamePrepare"); });
             CustomCharater custom = Make<CustomCharater>("CustomCharater", buttons);
             custom.m_listbt = new System.Collections.Generic.List<GameObject> { Obj("CustomButton", buttons) };
             Make<UILabel>("DragHint", buttons, l => l.text = "Drag to turn");
@@ -91,7 +144,6 @@ namespace GameHost
                 r.myCompare = BigOrSmallEnum.Big;
                 r.rotaAngle = 20;
             });
-            Button("OKButton", buttons);
         }
 
         /// <summary>The shop's ready-made models of one class and sex; the first models of each are free.</summary>
@@ -152,26 +204,40 @@ namespace GameHost
                 e.ShoesPosi = Obj("Shoes", worn).transform; e.WristbandPosi = Obj("Wristband", worn).transform; e.NecklacePosi = Obj("Necklace", worn).transform;
             });
             Wire(Make<BuyWindowUI>("Buy_Window", null, b => b.WarningWindow = warning));
+            Wire(Make<ReClothes>("ReClothes"));
             CharacterPanelUI panel = Wire(Make<CharacterPanelUI>("CharacterPanel"));
-            Wire(Make<EquipPropertyPanelUI>("Equip_Property_Panel", null, p => { p.WarningWindow = warning; p.myC_PanelUI = panel; }));
+            GameObject uiRoot = Obj("UIRoot");
+            Wire(Make<EquipPropertyPanelUI>("Equip_Property_Panel", uiRoot, p => { p.WarningWindow = warning; p.myC_PanelUI = panel; p.myUIRoot = uiRoot.transform; }));
             Wire(Make<BuyPotionUI>("PotionShop", null, p => p.WarningWindow = warning));
             Wire(Make<SkillStudyControlUI>("SkillPanel", null, s => s.WarningWindow = warning), 7);
             MapControlUI map = Make<MapControlUI>("Map", null, m => m.WarningWindow = warning);
+            map.LevelBack1 = Obj("LevelBack1", map.gameObject);
+            map.LevelBack2 = Obj("LevelBack2", map.gameObject);
             map.MapForms = new GameObject[7];
-            for (int i = 0; i < 7; i++) map.MapForms[i] = Obj("Chapter" + (i + 1), map.gameObject);
+            for (int i = 0; i < 7; i++)
+            {
+                Presses(Obj("Chapter" + (i + 1), map.LevelBack1, 200 * i - 600), map, "OnClickBigLevel" + (char)('A' + i));
+                map.MapForms[i] = Make<UISprite>("ChapterLock" + (i + 1), map.LevelBack1, s => s.spriteName = "Lock").gameObject;
+                map.MapForms[i].transform.localPosition = new Vector3(200 * i - 600, 0, -1);
+                Add<BoxCollider>(map.MapForms[i], b => b.size = new Vector3(180, 180, 1));
+            }
             map.CombatIconOn = new GameObject[9];
+            map.CombatNewLabel = new UILabel[9];
             for (int i = 0; i < 9; i++)
             {
-                map.CombatIconOn[i] = Obj("Stage" + (i + 1), map.gameObject);
+                map.CombatIconOn[i] = Presses(Obj("Stage" + (i + 1), map.LevelBack2), map, "OnClickLittleLevel" + (char)('A' + i));
                 Add<UISprite>(map.CombatIconOn[i], s => s.spriteName = "Stage" + (i + 1));
                 Add<UIButton>(map.CombatIconOn[i]);
+                map.CombatNewLabel[i] = Make<UILabel>("CombatNewLabel" + (i + 1), map.CombatIconOn[i]);
             }
             map.LoadLevelWindow = Obj("LoadLevelWindow", map.gameObject);
-            map.WindowFightGa = Obj("Fight", map.LoadLevelWindow);
+            map.WindowFightGa = Presses(Obj("Fight", map.LoadLevelWindow), map, "LoadLevel");
             Add<LoadScreen>(map.WindowFightGa, l => l.ScreenName = "Level");
+            map.WindowLoadLevelLab = Make<UILabel>("WindowLoadLevelLab", map.LoadLevelWindow);
+            map.WindowUnlockLevelLab = Make<UILabel>("WindowUnlockLevelLab", map.LoadLevelWindow);
+            map.WindowModelLab = Make<UILabel>("WindowModelLab", map.LoadLevelWindow);
             Wire(map, 9);
-            Wire(Make<ReClothes>("ReClothes"));
-            Button("TestLevelButton");
+            Button("TestLevelButton", "TestLevel");
         }
 
         static GameObject Grid(string name, GameObject parent)
@@ -183,7 +249,8 @@ namespace GameHost
         {
             Camera();
             Make<testLevel>("testLevel", null, t => { t.a1 = 1; t.a2 = 1; });
-            Make<LoadScreen>("LoadScreen", null, l => l.ScreenName = "Level");
+            LoadScreen load = Make<LoadScreen>("LoadScreen", null, l => l.ScreenName = "Level");
+            Presses(load.gameObject, load, "LoadGameScreen");
         }
 
         static void Level()
@@ -206,10 +273,12 @@ namespace GameHost
                 c.RevocerHPAndMPCoolingTime = new[] { 5f, 5f };
                 c.RevocerHPAndMPCoolingShadeUI = new UISprite[2];
                 Wire(c, 3);
+                c.HUDEffect.alpha = 0f;
+                foreach (UISprite shade in c.SkillCoolingShadeUI) shade.fillAmount = 0f;
+                foreach (UISprite shade in c.RevocerHPAndMPCoolingShadeUI) shade.fillAmount = 0f;
                 Add<TweenAlpha>(c.HUDEffect.gameObject);
                 Add<UIPlayTween>(c.HUDEffect.gameObject);
-                Add<EventButton>(c.DeathReturnTown);
-                c.DeathReturnTown.SetActive(false);
+                Opens(c.DeathReturnTown, "GamePrepare").SetActive(false);
             });
             Add<CharacterAttackControl>(characterControl, a => { a.DamageEffect = Prefabs.Named["PlayerDamageEffect"]; a.LevelEffect = Prefabs.Named["LevelEffect"]; });
             Wire(Add<CharacterHDTextControl>(characterControl, h => h.HDTextGa = Prefabs.Named["HDText"]), 3);
@@ -238,7 +307,18 @@ namespace GameHost
             });
             Wire(pass, 4, pass.FanPaiGa);
             Add<UIPlayTween>(pass.FanPaiGa);
-            Add<EventButton>(pass.ReturnTownGa);
+            Opens(pass.ReturnTownGa, "GamePrepare");
+            for (int i = 0; i < 8; i++)
+            {
+                string card = (i < 4 ? "Common" : "Advanced") + (i % 4 + 1);
+                Presses(Obj(card, pass.FanPaiGa, 200 * (i % 4) - 300, i < 4 ? 150 : -150), pass, card);
+            }
+            foreach (GameObject mask in new[] { pass.BoxCollideShadeCommon, pass.BoxCollideShadeAdvanced })
+            {
+                mask.transform.localPosition = new Vector3(0, mask == pass.BoxCollideShadeCommon ? 150 : -150, -1);
+                Add<BoxCollider>(mask, b => b.size = new Vector3(800, 200, 1));
+                mask.SetActive(false);
+            }
             Make<InfoControl>("Info", null, i => i.textL = Make<UITextList>("InfoList", i.gameObject));
         }
     }

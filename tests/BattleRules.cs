@@ -109,7 +109,7 @@ namespace GameTests
                 ToTown(20, big, little);
                 ToStage(chapter, stage);
                 Assert.Equal("Level", Application.loadedLevelName);
-                Do("click LevelControl PassLevel");
+                Get<PassLevelControlUI>("LevelControl").PassLevel();
                 Assert.Equal(bigAfter, PlayerPrefs.GetInt("PassBigLevel"));
                 Assert.Equal(littleAfter, PlayerPrefs.GetInt("PassLittleLevel"));
             }
@@ -121,10 +121,10 @@ namespace GameTests
             ToTown();
             ToStage();
             Player.Gold = 100;
-            Do("click LevelControl PassLevel");
+            Get<PassLevelControlUI>("LevelControl").PassLevel();
             for (int i = 0; i < 300 && Commands.Find("FanPaiGa") == null; i++) Do("frames 1");
             Assert.NotNull(Commands.Find("FanPaiGa"));
-            Do("click LevelControl Advanced1");
+            Do("click Advanced1");
             Assert.Equal(100, Player.Gold);
             Assert.Equal("", Label("LevelControl/FanPaiGa/AdvancedGoodsName1"));
             Do("frames 160");
@@ -143,7 +143,7 @@ namespace GameTests
             for (int i = 0; i < 100 && !Label("Info/InfoList").Contains("Backpack is full"); i++)
             {
                 Kill(Fighter.AtCharacterPrefab.transform.position, 1f, false);
-                Fight(() => Label("Info/InfoList").Contains("Backpack is full") || Commands.Find("DropGoods(Clone)") == null, 50);
+                Fight(() => Label("Info/InfoList").Contains("Backpack is full") || !DropsLeft(), 50);
             }
             Assert.Contains("Backpack is full，Pickup failed", Label("Info/InfoList"));
             Assert.DoesNotContain("equipment", Label("Info/InfoList").Replace("Drop", ""));

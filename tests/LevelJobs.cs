@@ -76,7 +76,7 @@ namespace GameTests
             for (int i = 0; i < 100 && !Label("Info/InfoList").Contains("Picked up"); i++)
             {
                 Kill(Fighter.AtCharacterPrefab.transform.position, 1f, false);
-                Fight(() => Commands.Find("DropGoods(Clone)") == null, 50);
+                Fight(() => !DropsLeft(), 50);
             }
             Assert.Contains("Picked up", Label("Info/InfoList"));
             Assert.Equal(0, Engine.Errors);
@@ -88,16 +88,20 @@ namespace GameTests
             ToTown(13);
             Player.AddGold(5000);
             ToStage();
+            Assert.Equal("no active object Common1", Do("click Common1"));
+            Assert.StartsWith("refused", Do("click LevelControl Common1"));
             Fight(() => Commands.Find("FanPaiGa") != null);
             Do("frames 2");
             Assert.Equal("Boss：LV.2", Label("BossHPUI/ShowGa/BossName"));
             Assert.Equal(1, PlayerPrefs.GetInt("PassLittleLevel"));
             int gold = Player.Gold, items = Bag.KnapsackAtSize.Sum();
-            Do("click LevelControl Common2");
+            Do("click Common2");
             Assert.True(Player.Gold > gold || Bag.KnapsackAtSize.Sum() == items + 1);
             Assert.NotEqual("", Label("LevelControl/FanPaiGa/CommonGoodsName2"));
+            Assert.Equal("refused: Common3 is covered by BoxCollideShadeCommon", Do("click Common3"));
+            Assert.Equal("", Label("LevelControl/FanPaiGa/CommonGoodsName3"));
             gold = Player.Gold; items = Bag.KnapsackAtSize.Sum();
-            Do("click LevelControl Advanced3");
+            Do("click Advanced3");
             string card = Label("LevelControl/FanPaiGa/AdvancedGoodsName3");
             int won = card.StartsWith("Gold: ") ? int.Parse(card.Substring(6)) : 0;
             Assert.Equal(gold - (Player.C_property.Level * 150 + 200) + won, Player.Gold);
@@ -105,7 +109,7 @@ namespace GameTests
             Assert.StartsWith("Remaining time", Label("LevelControl/FanPaiGa/SurplusTimeLabel"));
             Do("frames 200");
             Assert.Null(Commands.Find("FanPaiGa"));
-            Do("click ReturnTownGa OpenScene GamePrepare", "frames 3", "click Map OnClickBigLevelA");
+            Do("click ReturnTownGa", "frames 3", "click Chapter1");
             Assert.NotNull(Commands.Find("Stage2"));
             Assert.Equal(0, Engine.Errors);
         }
@@ -117,7 +121,7 @@ namespace GameTests
             ToStage();
             Do("click CharacterControl Skill1TrueUI", "frames 40");
             Assert.Equal("53/62", Label("CharacterControl/MPLabel"));
-            Assert.Contains("[", Label("CharacterControl/SkillCoolingShadeUI1"));
+            Assert.NotEqual("[ 0.00]", Label("CharacterControl/SkillCoolingShadeUI1"));
             Do("click CharacterControl Skill1TrueUI", "frames 5");
             Assert.Equal("53/62", Label("CharacterControl/MPLabel"));
             Bag.PropItem[0] = 1;
@@ -138,13 +142,13 @@ namespace GameTests
             System.IO.StringWriter output = new System.IO.StringWriter();
             System.IO.TextWriter was = System.Console.Out;
             System.Console.SetOut(output);
-            try { Do("click CharacterControl PlayerDeath", "frames 30"); }
+            try { Fighter.PlayerDeath(); Do("frames 30"); }
             finally { System.Console.SetOut(was); }
             Assert.Contains("[ad] interstitial shown", output.ToString());
             Assert.Null(Commands.Find("DeathReturnTown"));
             Do("frames 100");
             Assert.NotNull(Commands.Find("DeathReturnTown"));
-            Do("click DeathReturnTown OpenScene GamePrepare", "frames 2");
+            Do("click DeathReturnTown", "frames 2");
             Assert.Equal("GamePrepare", Application.loadedLevelName);
         }
     }

@@ -37,15 +37,15 @@ namespace GameTests
             NewGame();
             PlayerPrefs.SetInt("PassBigLevel", passBig);
             PlayerPrefs.SetInt("PassLittleLevel", passLittle);
-            Do("click StartButton OpenScene ShopCharacter", "frames 2");
+            Do("click StartButton", "frames 2");
             if (level > 1) Player.C_property.Level = level;
-            Do("click OKButton OpenScene GamePrepare", "frames 3");
+            Do("click SelectButton", "frames 3");
         }
 
         /// <summary>From the town into a stage, chapter and stage counted from 1.</summary>
         public static void ToStage(int chapter = 1, int stage = 1)
         {
-            Do("click Map OnClickBigLevel" + (char)('A' + chapter - 1), "click Map OnClickLittleLevel" + (char)('A' + stage - 1), "click Map LoadLevel", "frames 3");
+            Do("click Chapter" + chapter, "click Stage" + stage, "click Fight", "frames 3");
         }
 
         public static CharacterProperty Player { get { return Get<CharacterProperty>("_InitCharacter"); } }
@@ -53,6 +53,11 @@ namespace GameTests
         public static CharacterKnapsack Bag { get { return Get<CharacterKnapsack>("_InitCharacter"); } }
 
         public static CharacterControl Fighter { get { return Get<CharacterControl>("CharacterControl"); } }
+
+        public static bool DropsLeft()
+        {
+            return Engine.SceneObjects.Any(go => go.activeInHierarchy && go.GetComponent<DropGoods>() != null);
+        }
 
         public static GameObject[] Monsters()
         {

@@ -106,7 +106,7 @@ namespace GameTests
         public void SavedEquipmentOfEveryQualityReadsBackTheSame()
         {
             NewGame();
-            Do("click StartButton OpenScene ShopCharacter", "frames 2");
+            Do("click StartButton", "frames 2");
             LoadSaveData save = Get<LoadSaveData>("LoadSaveData");
             foreach (EquipQualityEnum quality in new[] { EquipQualityEnum.White, EquipQualityEnum.Blue, EquipQualityEnum.PurPle, EquipQualityEnum.Orange })
             {
@@ -199,8 +199,7 @@ namespace GameTests
         {
             ToTown();
             Bag.SetProp(PropEnum.Ticket, 6);
-            Do("click Map OnClickBigLevelA", "click Map OnClickLittleLevelA", "click Map UpRankLevel", "click Map UpRankLevel", "click Map UpRankLevel",
-               "click Map LoadLevel", "frames 3");
+            Do("click Chapter1", "click Stage1", "click Map UpRankLevel", "click Map UpRankLevel", "click Map UpRankLevel", "click Fight", "frames 3");
             Assert.Equal("Level", Application.loadedLevelName);
             Assert.Equal(1, Bag.GetPropValue(PropEnum.Ticket));
             Assert.Equal(ScreenRankEnum.SenYu, Get<ScreenDataControl>("_InitCharacter").Rank);

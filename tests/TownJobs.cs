@@ -20,19 +20,27 @@ namespace GameTests
             Assert.Equal(1, Player.C_property.Level);
             Assert.Equal("Skill1", PlayerPrefs.GetString("Skill1IsShortcuts"));
             Assert.Equal("Skill2", PlayerPrefs.GetString("Skill2IsShortcuts"));
-            Do("click Shop_x(Clone) BuyEquipGoods", "click Buy_Window ButtonEquipYes", "click PotionShop BuyHPPotion", "frames 2",
-               "click Goods_X(Clone) ShowProperty", "click Equip_Property_Panel FitOutIsPutEquip", "frames 1");
+            Player.C_property.Level = 10;
+            Player.Gold = 5000;
+            Do("click Shop_x(Clone) BuyEquipGoods", "click Buy_Window ButtonEquipYes", "frames 1", "click Shop_x(Clone) BuyEquipGoods", "click Buy_Window ButtonEquipYes",
+               "click PotionShop BuyHPPotion", "frames 2", "click Goods_X(Clone)#2 ShowProperty", "click Equip_Property_Panel FitOutIsPutEquip", "frames 1");
+            Do("click Goods_X(Clone)#1 ShowProperty", "click Equip_Property_Panel SaleEquip", "frames 1");
+            Assert.Equal("", Do("click Goods_X(Clone) ShowProperty", "click Equip_Property_Panel HideEquipPropertyPanel"));
             int gold = Player.Gold;
-            Equip worn = Bag.GetEquipList(EquipTypeEnum.Weapon)[0];
+            Equip worn = Bag.GetEquipList(EquipTypeEnum.Weapon).Single();
+            Assert.True(worn.IsFitOut);
 
             NewGame(Prefs);
-            Do("click StartButton OpenScene ShopCharacter", "frames 2", "click OKButton OpenScene GamePrepare", "frames 3");
+            Do("click StartButton", "frames 2", "click SelectButton", "frames 3");
             Assert.Equal(gold, Player.Gold);
+            Assert.Equal(10, Player.C_property.Level);
             Assert.Equal(1, Bag.PropItem[(int)PropEnum.HPPotion]);
-            Equip back = Bag.GetEquipList(EquipTypeEnum.Weapon)[0];
+            Equip back = Bag.GetEquipList(EquipTypeEnum.Weapon).Single();
             Assert.Equal(worn.EquipName, back.EquipName);
             Assert.Equal(worn.EquipFixedPropertyValue, back.EquipFixedPropertyValue);
-            Assert.Equal(worn.IsFitOut, back.IsFitOut);
+            Assert.True(back.IsFitOut);
+            Assert.True(Player.IsCharacterEquip[(int)EquipTypeEnum.Weapon]);
+            Assert.Equal(0, Engine.Errors);
         }
 
         [Fact]
@@ -56,19 +64,20 @@ namespace GameTests
         public void SceneHelpersDoWhatTheirHeadersSay()
         {
             NewGame();
-            Do("click StartButton OpenScene ShopCharacter", "frames 2");
+            Do("click StartButton", "frames 2");
             Assert.NotNull(Commands.Find("DragHint"));
             Do("touch 900 400", "frames 1", "touch 800 400", "frames 15", "release", "frames 1");
             Assert.Null(Commands.Find("DragHint"));
-            Do("click OKButton OpenScene Start", "frames 2");
+            Application.LoadLevel("Start");
+            Do("frames 2");
             Assert.Single(Engine.SceneObjects, o => o.name == "_InitCharacter");
             Do("click StartButton CloseGamobject InitSystem");
             Assert.Null(Commands.Find("InitSystem"));
 
-            Do("click StartButton OpenScene ShopCharacter", "frames 2", "click OKButton OpenScene GamePrepare", "frames 3");
-            Do("click TestLevelButton OpenScene TestLevel", "frames 2");
+            Do("click StartButton", "frames 2", "click SelectButton", "frames 3");
+            Do("click TestLevelButton", "frames 2");
             Assert.Empty(Get<ScreenDataControl>("_InitCharacter").AtLevelMonsters);
-            Do("click testLevel LoadLevel", "click LoadScreen LoadGameScreen", "frames 4");
+            Do("click testLevel LoadLevel", "click LoadScreen", "frames 4");
             Assert.Equal("Level", Application.loadedLevelName);
             Assert.Equal(2, Get<ScreenDataControl>("_InitCharacter").AtLevelMonsters.Count);
             Transform model = Fighter.AtCharacterPrefab.transform;
@@ -76,13 +85,16 @@ namespace GameTests
             shade.parent.localPosition = new Vector3(0, 0.5f, 0);
             Do("frames 1");
             Assert.Equal(model.position.y, shade.position.y, 3);
-            Do("click CharacterControl PlayerLevelEffect", "frames 1");
+            Get<CharacterAttackControl>("CharacterControl").PlayerLevelEffect();
+            Do("frames 1");
             GameObject glow = Get<CharacterAttackControl>("CharacterControl").LevelEffect;
             Assert.True(glow.activeSelf);
             Do("frames 20");
             Assert.False(glow.activeSelf);
             Fight(() => Monsters().Length > 0);
-            Do("frames 1", "click " + Monsters()[0].name + " PlayerDamageEffect", "frames 1");
+            Do("frames 1");
+            Monsters()[0].GetComponent<EnemyAttackControl>().PlayerDamageEffect();
+            Do("frames 1");
             Transform spark = Monsters()[0].GetComponent<EnemyAttackControl>().DamageEffect.transform;
             Assert.InRange(spark.localScale.x, 0.8f, 1.2f);
             Assert.NotEqual(Vector3.one, spark.localScale);
@@ -94,19 +106,26 @@ namespace GameTests
         }
 
         [Fact]
-        public void PickingAFighterSavesItAndAPaidModelShowsItsPrice()
+        public void APickedFighterGoesToTownAndIsShownThere_APaidModelShowsItsPriceAndStaysOut()
         {
             NewGame();
-            Do("click StartButton OpenScene ShopCharacter", "frames 2", "click Models ChangerMJKorSJS true", "click Models ChangeBoyOrGirl true");
+            Do("click StartButton", "frames 2", "click Models ChangerMJKorSJS true");
             ShopCharater shop = Get<ShopCharater>("Models");
-            Assert.Equal("MJK_Man0", shop.m_currcharater.name);
+            Assert.Equal("MJK_Woman0", shop.m_currcharater.name);
             Do("click Models ClickNextCharater", "click Models ClickNextCharater", "frames 1");
-            Assert.Equal("MJK_Man2", shop.m_currcharater.name);
+            Assert.Equal("MJK_Woman2", shop.m_currcharater.name);
             Assert.Equal("Buy 1000$", Label("Buttons/BuyButton/BuyLabel"));
-            Assert.Null(Commands.Find("SelectButton"));
-            Do("click Models ClickBackCharater", "click Models SetValueCharaterbuyOK", "click OKButton OpenScene GamePrepare", "frames 10");
-            Assert.Equal(AtCharacterTypeEnum.MJK_Man, Player.CharacterType);
+            Assert.StartsWith("refused", Do("click MJK_Woman2 BuyCompelete"));
+            Do("click BuyButton", "click SelectButton", "frames 2");
+            Assert.Equal("ShopCharacter", Application.loadedLevelName);
+            Assert.Equal(0, PlayerPrefs.GetInt("MJK_Woman2"));
+            Do("touch 900 400", "frames 1", "touch 800 400", "frames 5", "release");
+            Assert.NotEqual(0f, shop.m_currcharater.transform.eulerAngles.y);
+            Do("click Models ClickBackCharater", "click SelectButton", "frames 2");
+            Assert.Equal("GamePrepare", Application.loadedLevelName);
+            Assert.Equal(AtCharacterTypeEnum.MJK_Woman, Player.CharacterType);
             Assert.Equal(1, PlayerPrefs.GetInt("IdSCharacter"));
+            Assert.Equal("LV1 Chibi Assassin", Label("CharacterPanel/CharacterTypeAndLevelLabel"));
         }
 
         [Fact]
@@ -201,14 +220,15 @@ namespace GameTests
         public void TheMapOpensByProgressAndFightLoadsTheStageThroughLoading()
         {
             ToTown();
-            Do("click Map OnClickBigLevelA");
+            Assert.StartsWith("refused", Do("click Chapter2"));
+            Do("click Chapter1");
             Assert.NotNull(Commands.Find("Stage1"));
             Assert.Null(Commands.Find("Stage2"));
-            Do("click Map OnClickLittleLevelA");
-            Assert.Equal("1-1", Label("Map/WindowLoadLevelLab"));
-            Do("click Map UpRankLevel", "click Map UpRankLevel", "click Map UpRankLevel", "click Map LoadLevel");
+            Do("click Stage1");
+            Assert.Equal("1-1", Label("Map/LoadLevelWindow/WindowLoadLevelLab"));
+            Do("click Map UpRankLevel", "click Map UpRankLevel", "click Map UpRankLevel", "click Fight");
             Assert.Equal("GamePrepare", Application.loadedLevelName);
-            Do("click Map DownRankLevel", "click Map DownRankLevel", "click Map DownRankLevel", "click Map LoadLevel", "frames 1");
+            Do("click Map DownRankLevel", "click Map DownRankLevel", "click Map DownRankLevel", "click Fight", "frames 1");
             Assert.Equal("Loading", Application.loadedLevelName);
             Do("frames 2");
             Assert.Equal("Level", Application.loadedLevelName);
