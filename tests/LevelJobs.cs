@@ -85,14 +85,14 @@ namespace GameTests
         [Fact]
         public void TheBossFallsTheStageClearsAndTheRewardCardsPay()
         {
-            ToTown(13);
+            ToTown();
             Player.AddGold(5000);
             ToStage();
             Assert.Equal("no active object Common1", Do("click Common1"));
             Assert.StartsWith("refused", Do("click LevelControl Common1"));
             Fight(() => Commands.Find("FanPaiGa") != null);
             Do("frames 2");
-            Assert.Equal("Boss：LV.2", Label("BossHPUI/ShowGa/BossName"));
+            Assert.Equal("Boss：LV.1", Label("BossHPUI/ShowGa/BossName"));
             Assert.Equal(1, PlayerPrefs.GetInt("PassLittleLevel"));
             int gold = Player.Gold, items = Bag.KnapsackAtSize.Sum();
             Do("click Common2");

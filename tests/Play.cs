@@ -82,7 +82,7 @@ namespace GameTests
                     foreach (GameObject go in Engine.SceneObjects)
                         if (go.activeInHierarchy && go.GetComponent<DropGoods>() != null && Mathf.Abs(go.transform.position.x - me.x) < 3f) to = go.transform.position;
                 float dx = to.x + (target == null ? 0f : to.x > me.x ? -0.5f : 0.5f) - me.x, dy = to.y - me.y;
-                if (target != null && Mathf.Abs(dx) < 0.25f && Mathf.Abs(dy) < 0.15f)
+                if (target != null && (Mathf.Abs(dx) < 0.25f || Mathf.Abs(to.x - me.x) < 0.25f) && Mathf.Abs(dy) < 0.15f)
                 {
                     Do("release", "frames 1");
                     if (to.x > me.x != Fighter.AtCharacterPrefab.transform.rotation.y > 0) Do(to.x > me.x ? "touch 340 160" : "touch 140 160", "frames 1", "release");
