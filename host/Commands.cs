@@ -156,7 +156,7 @@ namespace GameHost
                 string value = label != null ? label.text
                     : list != null ? string.Join(" | ", list.lines)
                     : uiText != null ? uiText.text
-                    : bar != null ? bar.value.ToString("0.00", CultureInfo.InvariantCulture)
+                    : bar != null ? F(bar.value)
                     : sprite != null ? "[" + sprite.spriteName + (sprite.fillAmount < 1f ? " " + F(sprite.fillAmount) : "") + (sprite.alpha < 1f ? " alpha " + F(sprite.alpha) : "") + "]"
                     : go.GetComponent<Press>() != null || go.GetComponent<EventButton>() != null ? "(button)"
                     : Place(go);

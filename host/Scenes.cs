@@ -40,11 +40,13 @@ namespace GameHost
             }
         }
 
+        const string OwnPress = "what the button does: click {0}";
+
         /// <summary>Methods a player reaches only through a button or the store, by "Type.Method": how they are reached ({0}: the object named).</summary>
         public static readonly Dictionary<string, string> PressedBy = new Dictionary<string, string>
         {
-            { "EventButton.OpenScene", "what the button does: click {0}" },
-            { "LoadScreen.LoadGameScreen", "what the button does: click {0}" },
+            { "EventButton.OpenScene", OwnPress },
+            { "LoadScreen.LoadGameScreen", OwnPress },
             { "ShopCharater.SetValueCharaterbuyOK", "what SelectButton does: click SelectButton" },
             { "CharaterID.BuyCompelete", "the store's answer once paid, not a button" },
         };
@@ -66,7 +68,7 @@ namespace GameHost
         static GameObject Presses(GameObject button, MonoBehaviour target, string method)
         {
             Add<Press>(button, p => p.onClick = (Action)Delegate.CreateDelegate(typeof(Action), target, method));
-            PressedBy[target.GetType().Name + "." + method] = button == target.gameObject ? "what the button does: click {0}" : "what " + button.name + " does: click " + button.name;
+            PressedBy[target.GetType().Name + "." + method] = button == target.gameObject ? OwnPress : "what " + button.name + " does: click " + button.name;
             return button;
         }
 
