@@ -53,6 +53,7 @@ public class ReClothes : MonoBehaviour
         myClothes = GameObject.Find("_InitCharacter").GetComponent<CharacterReClothes>();
         myProperty = GameObject.Find("_InitCharacter").GetComponent<CharacterProperty>();
         myKnapsack = GameObject.Find("_InitCharacter").GetComponent<CharacterKnapsack>();
+        UpdateIsOwnModel();
 
         // This first instance is destroyed again by the UpdateInstantiateModel call at the end of
         // Start.
