@@ -139,8 +139,8 @@ namespace GameHost
         }
 
         /// <summary>
-        /// The active labels, sprites, bars, text lists and buttons, "path: value" a line, and in a fight where the fighter,
-        /// the living monsters, the drops and the camera stand; windows moved aside are off screen.
+        /// The active labels, sprites, bars, text lists, buttons and models, "path: value" a line, and in a fight where the
+        /// fighter, the living monsters, the drops and the camera stand; windows and models moved aside are off screen.
         /// </summary>
         public static string Screen()
         {
@@ -165,14 +165,20 @@ namespace GameHost
             return text.ToString().TrimEnd('\n');
         }
 
-        /// <summary>In a fight, what the renderer draws where: the fighter and its facing, a living monster, a drop, the camera.</summary>
+        /// <summary>
+        /// What the renderer draws: out of a fight the fighter model on show (in town with its hair mesh and texture);
+        /// in a fight where the fighter and its facing, a living monster, a drop and the camera are.
+        /// </summary>
         static string Place(GameObject go)
         {
-            if (Application.loadedLevelName != "Level") return null;
+            CharacterAutoReClothes model = go.GetComponent<CharacterAutoReClothes>();
+            if (Application.loadedLevelName != "Level")
+                return go.GetComponent<CharaterID>() != null ? "model"
+                    : model != null ? "model, hair " + model.HairMesh.mesh.name + ", texture " + model.HairRenderer.material.mainTexture.name : null;
             Transform t = go.transform;
             string at = " at (" + F(t.position.x) + ", " + F(t.position.y) + ")";
             EnemyAI monster = go.GetComponent<EnemyAI>();
-            if (go.GetComponent<CharacterAutoReClothes>() != null) return "fighter" + at + " facing " + (t.rotation.y > 0 ? "right" : "left");
+            if (model != null) return "fighter" + at + " facing " + (t.rotation.y > 0 ? "right" : "left");
             if (monster != null) return monster.Death ? null : "monster" + at;
             if (go.GetComponent<DropGoods>() != null) return "drop" + at;
             if (go.tag == "MainCamera" && go.GetComponent<UnityEngine.Camera>() != null) return "camera" + at;
@@ -184,10 +190,11 @@ namespace GameHost
             return value.ToString("0.00", CultureInfo.InvariantCulture);
         }
 
+        /// <summary>Not drawn: moved aside, or destroyed at the end of this frame (a rebuilt model's old copy).</summary>
         static bool OffScreen(Transform t)
         {
             for (; t != null; t = t.parent)
-                if (Math.Abs(t.localPosition.x) >= 5000f) return true;
+                if (Math.Abs(t.localPosition.x) >= 5000f || Math.Abs(t.localPosition.y) >= 5000f || Engine.DestroyedThisFrame(t.gameObject)) return true;
             return false;
         }
 

@@ -113,7 +113,7 @@ namespace GameTests
             ShopCharater shop = Get<ShopCharater>("Models");
             Assert.Equal("MJK_Woman0", shop.m_currcharater.name);
             Do("click Models ClickNextCharater", "click Models ClickNextCharater", "frames 1");
-            Assert.Equal("MJK_Woman2", shop.m_currcharater.name);
+            Assert.Contains("Models/MJK_Woman2: model", Do("screen"));
             Assert.Equal("Buy 1000$", Label("Buttons/BuyButton/BuyLabel"));
             Assert.StartsWith("refused", Do("click MJK_Woman2 BuyCompelete"));
             Do("click BuyButton", "click SelectButton", "frames 2");
@@ -208,8 +208,14 @@ namespace GameTests
         [Fact]
         public void DressingUpRebuildsThePreviewAndTheBattleModelFollows()
         {
-            ToTown();
-            Do("frames 5", "click ReClothes ClickMJK", "click ReClothes SetMan", "frames 1");
+            NewGame();
+            Do("click StartButton", "frames 2");
+            Equip orange = new Equip();
+            orange.InitEquip(EquipTypeEnum.Weapon, 10, EquipQualityEnum.Orange);
+            Bag.AddEquip(orange);
+            Do("click SelectButton", "frames 8", "click ReClothes DownModel");
+            Assert.Contains("SJS_Woman1(Clone): model, hair HairMesh0, texture HairTexture0_0", Do("screen"));
+            Do("click ReClothes ClickMJK", "click ReClothes SetMan", "frames 1");
             Assert.Equal(AtCharacterTypeEnum.MJK_Man, Player.CharacterType);
             string hair = Commands.Find("CharacterPrefabModel").GetComponent<CharacterAutoReClothes>().HairMesh.mesh.name;
             Do("click ReClothes UpHairModel", "frames 1");

@@ -213,6 +213,9 @@ namespace UnityEngine
 
         internal static void DestroyLater(Object obj, float delay) { doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
 
+        /// <summary>Destroyed at the end of this frame, before it is drawn.</summary>
+        public static bool DestroyedThisFrame(Object obj) { return doomed.Exists(d => ReferenceEquals(d.Key, obj) && d.Value <= Time.time); }
+
         internal static void DestroyNow(Object obj)
         {
             GameObject go = obj as GameObject;

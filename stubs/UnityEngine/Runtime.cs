@@ -94,7 +94,7 @@ namespace UnityEngine
                 string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
                 if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
             }
-            if (type == typeof(Texture2D)) return new Texture2D(1, 1) { name = path };
+            if (type == typeof(Texture2D)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };
             if (type == typeof(AudioClip)) return new AudioClip { name = path };
             return null;
         }
