@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using System.Xml;
@@ -103,16 +104,16 @@ public class CharacterAttackControl : MonoBehaviour {
 		AtCharacterTypeEnum type=myControl.myC_property.CharacterType;
 		XmlElement element=SkillElement(type,skillName);
 		
-		Lenght=float.Parse(element.GetAttribute("Lenght"));
-		High=float.Parse(element.GetAttribute("High"));
+		Lenght=float.Parse(element.GetAttribute("Lenght"),CultureInfo.InvariantCulture);
+		High=float.Parse(element.GetAttribute("High"),CultureInfo.InvariantCulture);
 		DamageAnimName=element.GetAttribute("Damage");
-		hurtTime=Array.ConvertAll(ReturnParamString(type,skillName,"伤害时间").Split(','),float.Parse);
-		hurtPercent=Array.ConvertAll(ReturnParamString(type,skillName,"伤害百分比").Split(','),float.Parse);
-		hurtWallTime=Array.ConvertAll(ReturnParamString(type,skillName,"击打停留时间").Split(','),float.Parse);
+		hurtTime=Array.ConvertAll(ReturnParamString(type,skillName,"伤害时间").Split(','),f=>float.Parse(f,CultureInfo.InvariantCulture));
+		hurtPercent=Array.ConvertAll(ReturnParamString(type,skillName,"伤害百分比").Split(','),f=>float.Parse(f,CultureInfo.InvariantCulture));
+		hurtWallTime=Array.ConvertAll(ReturnParamString(type,skillName,"击打停留时间").Split(','),f=>float.Parse(f,CultureInfo.InvariantCulture));
 		atHurtTime=hurtTime[0];
 		hurtIndex=0;
 		
-		float attackPosiOffsetX=float.Parse(ReturnParamString(type,skillName,"攻击X位置偏移"));
+		float attackPosiOffsetX=float.Parse(ReturnParamString(type,skillName,"攻击X位置偏移"),CultureInfo.InvariantCulture);
 		atSelfVec=selfVec+new Vector3(myControl.AtCharacterPrefab.transform.rotation.y<0?-attackPosiOffsetX:attackPosiOffsetX,0,0);
 		
 		//普通攻击没有消耗MP

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO; 
 using UnityEngine;
 using System.Xml;
@@ -74,6 +75,7 @@ public class EnemyAttackControl : MonoBehaviour {
 		else
 		{
 			myEnemyAnim=GetComponent<Animator>();
+			myDamageAnimControl=GetComponent<DamageAnimControl>();
 		}
 		
 		TextAsset textAsset=Resources.Load("怪物技能攻击",typeof(TextAsset)) as TextAsset;
@@ -249,14 +251,14 @@ public class EnemyAttackControl : MonoBehaviour {
 					if (element.Name==skillName)
 					{
 
-						Lenght=float.Parse(element.GetAttribute("Lenght"));
-						High=float.Parse(element.GetAttribute("High"));
+						Lenght=float.Parse(element.GetAttribute("Lenght"),CultureInfo.InvariantCulture);
+						High=float.Parse(element.GetAttribute("High"),CultureInfo.InvariantCulture);
 						DamageAnimName=element.GetAttribute("Damage");
 						foreach (XmlElement ele in element)
 						{
 							if (ele.Name=="攻击X位置偏移")
 							{
-								attackPosiOffsetX=float.Parse(ele.InnerText);
+								attackPosiOffsetX=float.Parse(ele.InnerText,CultureInfo.InvariantCulture);
 							}
 							if (ele.Name=="伤害时间")
 							{
@@ -445,7 +447,7 @@ public class EnemyAttackControl : MonoBehaviour {
 				tempStr+=createStr[i];
 				
 				
-				IntArray[lengthCount]=float.Parse(tempStr);
+				IntArray[lengthCount]=float.Parse(tempStr,CultureInfo.InvariantCulture);
 				lengthCount++;
 				tempStr=string.Empty;
 			}
@@ -523,15 +525,16 @@ public class EnemyAttackControl : MonoBehaviour {
 					}
 					
 					Equip tempEquip=new Equip();
-					if(myEquipQuality==EquipQualityEnum.Orange&&equipLevel%10!=0)
+					int tempEquipLevel=equipLevel;
+					if(myEquipQuality==EquipQualityEnum.Orange&&tempEquipLevel%10!=0)
 					{
-						equipLevel-=5;
+						tempEquipLevel-=5;
 					}
-					if(equipLevel>0)
+					if(tempEquipLevel>0)
 					{
-						tempEquip.InitEquip(equipRandomType,equipLevel,myEquipQuality);
+						tempEquip.InitEquip(equipRandomType,tempEquipLevel,myEquipQuality);
 						equipList.Add(new Equip());
-						equipList[i].AssignEquip(tempEquip);
+						equipList[equipList.Count-1].AssignEquip(tempEquip);
 					}
 					
 				}
@@ -646,7 +649,7 @@ public class EnemyAttackControl : MonoBehaviour {
 				{
 					CreateDropGoods[(int)DropGoodsEnum.HP]=true;
 				}
-				if (rand>=5&&rand<=8)
+				if (rand>=6&&rand<=8)
 				{
 					CreateDropGoods[(int)DropGoodsEnum.MP]=true;
 				}

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class Equip : MonoBehaviour
@@ -533,11 +534,11 @@ public class Equip : MonoBehaviour
 		
 		if(s2==s1)
 		{
-			return float.Parse(s1);
+			return float.Parse(s1,CultureInfo.InvariantCulture);
 		}
 		else
 		{
-			return  Random.Range(float.Parse(s2),float.Parse(s1))  ;
+			return  Random.Range(float.Parse(s2,CultureInfo.InvariantCulture),float.Parse(s1,CultureInfo.InvariantCulture))  ;
 		}
 	}
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
@@ -229,9 +230,9 @@ public class LoadSaveData : MonoBehaviour
 		//问题不会解析float类型这就比较麻烦
 		//固定属性
 		myEquip.EquipFixedPropertyName[0]=(string)temp[0]["EquipFixedPropertyName"];
-		myEquip.EquipFixedPropertyValue[0]=float.Parse(temp[0]["EquipFixedPropertyValue"].ToJson());
+		myEquip.EquipFixedPropertyValue[0]=float.Parse(temp[0]["EquipFixedPropertyValue"].ToJson(),CultureInfo.InvariantCulture);
 		myEquip.EquipFixedPropertyName[1]=(string)temp[1]["EquipFixedPropertyName"];
-		myEquip.EquipFixedPropertyValue[1]=float.Parse(temp[1]["EquipFixedPropertyValue"].ToJson());
+		myEquip.EquipFixedPropertyValue[1]=float.Parse(temp[1]["EquipFixedPropertyValue"].ToJson(),CultureInfo.InvariantCulture);
 		
 		temp=myData["EquipSecondProperty"];
 		
@@ -242,7 +243,7 @@ public class LoadSaveData : MonoBehaviour
 			for(int i=0;i<temp.Count;i++)
 			{
 				myEquip.EquipSecondPropertyName[i]=(string)temp[i]["EquipSecondPropertyName"];
-				myEquip.EquipSecondPropertyValue[i]=float.Parse(temp[i]["EquipSecondPropertyValue"].ToJson());
+				myEquip.EquipSecondPropertyValue[i]=float.Parse(temp[i]["EquipSecondPropertyValue"].ToJson(),CultureInfo.InvariantCulture);
 			}
 		}
 		

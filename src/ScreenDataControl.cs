@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
@@ -77,9 +78,9 @@ public class ScreenDataControl : MonoBehaviour {
 														oneMonster.ModelScale = InScaleStringReturnVector3(xe4.GetAttribute("Scale"));
 														oneMonster.Level = int.Parse(xe4.GetAttribute("Level"));
 														oneMonster.Name = xe4.Name;		/*英语版下使用*/
-														oneMonster.HPMultiply = float.Parse(xe4.GetAttribute("HPMultiply"));
-														oneMonster.ATKMultiply = float.Parse(xe4.GetAttribute("ATKMultiply"));
-														oneMonster.DEFMultiply = float.Parse(xe4.GetAttribute("DEFMultiply"));
+														oneMonster.HPMultiply = float.Parse(xe4.GetAttribute("HPMultiply"),CultureInfo.InvariantCulture);
+														oneMonster.ATKMultiply = float.Parse(xe4.GetAttribute("ATKMultiply"),CultureInfo.InvariantCulture);
+														oneMonster.DEFMultiply = float.Parse(xe4.GetAttribute("DEFMultiply"),CultureInfo.InvariantCulture);
 														oneMonster.CreateSize = CreateStrReturnIntArray(xe4.GetAttribute("CreateSize"));
 														AtLevelMonsters.Add(oneMonster);		/*加入容器*/
 													}
@@ -90,9 +91,9 @@ public class ScreenDataControl : MonoBehaviour {
 													tempMonster.ModelScale = InScaleStringReturnVector3(xe3.GetAttribute("Scale"));
 													tempMonster.Level = int.Parse(xe3.GetAttribute("Level"));
 													tempMonster.Name = xe3.InnerText;			/*英语版下使用*/
-													tempMonster.HPMultiply = float.Parse(xe3.GetAttribute("HPMultiply"));
-													tempMonster.ATKMultiply = float.Parse(xe3.GetAttribute("ATKMultiply"));
-													tempMonster.DEFMultiply = float.Parse(xe3.GetAttribute("DEFMultiply"));
+													tempMonster.HPMultiply = float.Parse(xe3.GetAttribute("HPMultiply"),CultureInfo.InvariantCulture);
+													tempMonster.ATKMultiply = float.Parse(xe3.GetAttribute("ATKMultiply"),CultureInfo.InvariantCulture);
+													tempMonster.DEFMultiply = float.Parse(xe3.GetAttribute("DEFMultiply"),CultureInfo.InvariantCulture);
 													tempMonster.CreateSize = CreateStrReturnIntArray(xe3.GetAttribute("CreateSize"));
 													AtLevelBossMonster = tempMonster;			/*加入容器*/
 												}
@@ -231,7 +232,7 @@ public class ScreenDataControl : MonoBehaviour {
 						vString3 += Vstr [i++];
 				}
 
-		ve = new Vector3(float.Parse(vString) , float.Parse(vString2) , float.Parse(vString3));
+		ve = new Vector3(float.Parse(vString,CultureInfo.InvariantCulture) , float.Parse(vString2,CultureInfo.InvariantCulture) , float.Parse(vString3,CultureInfo.InvariantCulture));
 		return ve;
 	}
 

@@ -2,6 +2,7 @@
  * Test helper: starts the game through the host with a fresh save file and plays commands.
  */
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using GameHost;
@@ -103,6 +104,17 @@ namespace GameTests
             monster.GetComponent<EnemyProperty>().InitProperty(1, 1, 1, 1, boss, ScreenRankEnum.Common);
             Do("frames 1");
             monster.GetComponent<EnemyAttackControl>().Death();
+        }
+
+        /// <summary>Runs an action under a culture that writes decimals with a comma, as on many devices.</summary>
+        public static void WithDecimalComma(Action action)
+        {
+            CultureInfo was = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try { action(); }
+            finally { CultureInfo.CurrentCulture = was; }
         }
 
         public static T Get<T>(string name) where T : Component

@@ -103,12 +103,13 @@ namespace GameTests
         }
 
         [Fact]
-        public void SavedEquipmentOfEveryQualityReadsBackTheSame()
+        public void SavedEquipmentOfEveryQualityReadsBackTheSame_EvenWhereDecimalsTakeAComma()
         {
             NewGame();
             Do("click StartButton", "frames 2");
             LoadSaveData save = Get<LoadSaveData>("LoadSaveData");
             foreach (EquipQualityEnum quality in new[] { EquipQualityEnum.White, EquipQualityEnum.Blue, EquipQualityEnum.PurPle, EquipQualityEnum.Orange })
+            WithDecimalComma(() =>
             {
                 Equip made = new Equip();
                 made.InitEquip(EquipTypeEnum.Weapon, 20, quality);
@@ -121,7 +122,7 @@ namespace GameTests
                     System.Reflection.FieldInfo f = typeof(Equip).GetField(field);
                     Assert.Equal(f.GetValue(made) ?? new float[0], f.GetValue(back) ?? new float[0]);
                 }
-            }
+            });
         }
 
         [Fact]

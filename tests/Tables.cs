@@ -30,10 +30,14 @@ namespace GameTests
         }
 
         [Fact]
-        public void EveryStageLoadsItsMonstersBossAndAreas()
+        public void EveryStageLoadsItsMonstersBossAndAreas_EvenWhereDecimalsTakeAComma()
         {
             ToTown();
             ScreenDataControl stages = Get<ScreenDataControl>("_InitCharacter");
+            stages.InitLevelProperty(1, 2, ScreenRankEnum.Common);
+            float half = stages.AtLevelMonsters[0].HPMultiply;
+            WithDecimalComma(() => stages.InitLevelProperty(1, 2, ScreenRankEnum.Common));
+            Assert.Equal(half, stages.AtLevelMonsters[0].HPMultiply);
             Assert.Equal(7, stages.MaxPassBigLevelSize);
             int unlock = 0;
             for (int chapter = 1; chapter <= 7; chapter++)
