@@ -127,6 +127,8 @@ public class CharacterControl : MonoBehaviour {
 		else
 		{
 			myCharacterAnim = GetComponent<Animator>();
+			myDamageCharacterAnim = myCharacterAnim;
+			myDamageAnimControl = GetComponent<DamageAnimControl>();
 		}
 		
 		
@@ -517,7 +519,7 @@ public class CharacterControl : MonoBehaviour {
 		switch(myC_property.CharacterType)
 		{
 			case AtCharacterTypeEnum.SJS_Man:
-			move += "SJSWomanMove";
+			move += "SJSManMove";
 			death += "DeathMan";
 			damag += "DamageMan";
 			break;

@@ -41,6 +41,7 @@ public class CharacterParticlePlay : MonoBehaviour {
         }
         else {
             myCharacterAnim = GetComponent<Animator>();
+            myDamageCharacterAnim = myCharacterAnim;
         }
 
         CharacterModelPosi = myCharacterAnim.transform;

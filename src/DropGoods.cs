@@ -56,7 +56,7 @@ public class DropGoods : MonoBehaviour {
 	
 	void JumpDrop()
 	{
-		if(Vector2.Distance(new Vector2(transform.position.x,transform.position.y),new Vector2(AtCharacterPosi.position.x,AtCharacterPosi.position.y))<=0.15f)
+		if(!isDrop&&Vector2.Distance(new Vector2(transform.position.x,transform.position.y),new Vector2(AtCharacterPosi.position.x,AtCharacterPosi.position.y))<=0.15f)
 		{
 			//容错处理
 			if(myDropGood==DropGoodsEnum.Equip)

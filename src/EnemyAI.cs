@@ -126,6 +126,8 @@ public class EnemyAI : MonoBehaviour
 		else
 		{
 			myEnemyAnim=GetComponent<Animator>();	
+			myDamageEnemyAnim=myEnemyAnim;
+			myDamageAnimControl=GetComponent<DamageAnimControl>();
 		}
 		
 		//自动设置z坐标

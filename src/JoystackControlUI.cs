@@ -50,13 +50,13 @@ public class JoystackControlUI : MonoBehaviour
     private void JudegAngleMove()
     {
         float ang = Mathf.Atan((transform.localPosition.y - Origin.y) / (transform.localPosition.x - Origin.x));
-        float angA= ang * 180 / 3.14f;
+        float angA= ang * 180 / Mathf.PI;
         float angB = (transform.localPosition - Origin).normalized.y;
         if (Vector3.Distance(transform.localPosition, Origin) > ActiveMoveDistance)
         {
             if (angB >= 0)
             {
-                if (angA < -67.5 && angA > -90 || angA > 67.5 && angA < 90)
+                if (angA < -67.5 && angA >= -90 || angA > 67.5 && angA <= 90)
                 {
                     FiexdMovePosiNorm = new Vector3(0, 0.8f,0);
                     return;
@@ -64,17 +64,17 @@ public class JoystackControlUI : MonoBehaviour
             }
             if (angB <= 0)
             {
-                if (angA < -67.5 && angA > -90 || angA > 67.5 && angA < 90)
+                if (angA < -67.5 && angA >= -90 || angA > 67.5 && angA <= 90)
                 {
                     FiexdMovePosiNorm = new Vector3(0, -0.8f, 0);
                     return;
                 }
             }
-            if ((angB >= 0 && angA < 0 && angA > -22.5)|| (angB <= 0 && angA > 0 && angA < 22.5))
+            if ((angB >= 0 && angA < 0 && angA > -22.5)|| (angB <= 0 && angA > 0 && angA < 22.5) || (angA == 0 && transform.localPosition.x < Origin.x))
             {
                 FiexdMovePosiNorm = new Vector3(-1, 0, 0);
             }
-            else if ((angB >= 0 && angA < 22.5 && angA > 0)|| (angB <= 0 && angA >-22.5 && angA < 0))
+            else if ((angB >= 0 && angA < 22.5 && angA > 0)|| (angB <= 0 && angA >-22.5 && angA < 0) || (angA == 0 && transform.localPosition.x > Origin.x))
             {
                 FiexdMovePosiNorm = new Vector3(1, 0, 0);
             }
