@@ -28,7 +28,7 @@ public class CharacterProperty : MonoBehaviour {
 			}
 
 			//Save the CharacterGold
-			PlayerPrefs.SetInt("CharacterGold",value);
+			PlayerPrefs.SetInt("CharacterGold",gold);
 		}
 	}
 

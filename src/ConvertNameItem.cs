@@ -187,7 +187,7 @@ using UnityEngine;
                 case "月海碧魔":
                     {
 
-                        return "";
+                        return "AXN";
                     }
                 case "龙衿":
                     {
