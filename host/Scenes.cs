@@ -31,7 +31,7 @@ namespace GameHost
                 "ReClothes SetMan SetWoman ClickMJK ClickSJS UpModel DownModel UpHairModel DownHairModel UpHairTexture DownHairTexture",
                 "ShopGoodsShowUI BuyEquipGoods", "BuyWindowUI ButtonEquipYes ButtonNo", "BuyPotionUI BuyHPPotion BuyMPPotion", "WarningWindowUI HideWindow",
                 "KnapsackGoodsShowUI ShowProperty", "EquipPropertyPanelUI FitOutIsPutEquip SaleEquip HideEquipPropertyPanel", "CharacterPanelUI UpdatePropertyUI",
-                "SkillStudyControlUI OnClickSkill1 OnClickSkill2 OnClickSkill3 OnClickSkill4 OnClickSkill5 OnClickSkill6 OnClickSkill7 LearnSkillButton ClickPlaceSkillIcon SaveShortcutsSkill1 SaveShortcutsSkill2 SaveShortcutsSkill3 HideMenu",
+                "SkillStudyControlUI OnClickSkill1 OnClickSkill2 OnClickSkill3 OnClickSkill4 OnClickSkill5 OnClickSkill6 OnClickSkill7 SaveShortcutsSkill1 SaveShortcutsSkill2 SaveShortcutsSkill3 HideMenu",
                 "MapControlUI OnClickCombatIcon UpRankLevel DownRankLevel LoadLevelWindowHide", "testLevel LoadLevel", "EventButton CloseGamobject",
                 "CharacterControl AttackTrueUI AttackFalseUI Skill1TrueUI Skill2TrueUI Skill3TrueUI HPRevocer MPRevocer" })
             {
@@ -211,7 +211,13 @@ namespace GameHost
             GameObject uiRoot = Obj("UIRoot");
             Wire(Make<EquipPropertyPanelUI>("Equip_Property_Panel", uiRoot, p => { p.WarningWindow = warning; p.myC_PanelUI = panel; p.myUIRoot = uiRoot.transform; }));
             Wire(Make<BuyPotionUI>("PotionShop", null, p => p.WarningWindow = warning));
-            Wire(Make<SkillStudyControlUI>("SkillPanel", null, s => s.WarningWindow = warning), 7);
+            Wire(Make<SkillStudyControlUI>("SkillPanel", null, s =>
+            {
+                s.WarningWindow = warning;
+                s.MenuGa = Obj("MenuGa", s.gameObject);
+                s.LrarnButton = Presses(Obj("LrarnButton", s.MenuGa), s, "LearnSkillButton");
+                s.ShortcutsButton = Presses(Obj("ShortcutsButton", s.MenuGa), s, "ClickPlaceSkillIcon");
+            }), 7);
             MapControlUI map = Make<MapControlUI>("Map", null, m => m.WarningWindow = warning);
             map.LevelBack1 = Obj("LevelBack1", map.gameObject);
             map.LevelBack2 = Obj("LevelBack2", map.gameObject);

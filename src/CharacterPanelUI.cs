@@ -54,8 +54,8 @@ public class CharacterPanelUI : MonoBehaviour {
 		}
 		
 		CharacterTypeAndLevelLabel.text = "LV" + myProperty.C_property.Level.ToString() + " " + AtCharacterType;
-		HPLabel.text = myProperty.C_property.MaxHp + "/" + myProperty.C_property.MaxHp;
-		MPLabel.text = myProperty.C_property.MaxMp + "/" + myProperty.C_property.MaxMp;
+		HPLabel.text = myProperty.C_property.CurHp + "/" + myProperty.C_property.MaxHp;
+		MPLabel.text = myProperty.C_property.CurMp + "/" + myProperty.C_property.MaxMp;
 		EXPLabel.text = myProperty.C_property.CurExp + "/" + myProperty.C_property.MaxExp;
 		ExpBar.value = (float)myProperty.C_property.CurExp / (float)myProperty.C_property.MaxExp;
 		

@@ -85,7 +85,7 @@ public class CharacterReClothes : MonoBehaviour {
 		//init others
 		AtCharacterType = myProperty.CharacterType;
 		HairModelIndex = 0;
-		HairTextureIndex = 0;
+		HairTextureIndex = hairTextureIndex;
 		UpdateWeaponModel(0,EquipQualityEnum.White);
 	}
 

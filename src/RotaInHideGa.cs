@@ -33,7 +33,7 @@ public class RotaInHideGa : MonoBehaviour
 
         // If this fallback hides this object itself, its Update stops running once the object is
         // inactive.
-        if (HideTarget == null)
+        if (HideTarget == null || HideTarget.Length == 0)
         {
             HideTarget = new Transform[1];                                    //如果隐藏集合一直为空，则将物体改为当前挂载的物体
             HideTarget[0] = this.transform;

@@ -36,9 +36,9 @@ public class RotationCar : MonoBehaviour {
 				// step repeats every frame while the cursor stays off the start, not once per
 				// drag.
 				if(fTouch.x-eTouch.x>0)//判断现在和begintouch的位置来确定旋转的方向
-				m_Rotation.transform.Rotate(new Vector3(0f,m_Rotation.transform.rotation.y+m_valueadd,0f));//控制物体旋转
+				m_Rotation.transform.Rotate(new Vector3(0f,m_valueadd,0f));//控制物体旋转
 				if(fTouch.x-eTouch.x<0)
-				m_Rotation.transform.Rotate(new Vector3(0f,m_Rotation.transform.rotation.y-m_valueadd,0f));
+				m_Rotation.transform.Rotate(new Vector3(0f,-m_valueadd,0f));
 			}
 		}
 	}

@@ -203,8 +203,8 @@ public class ShopCharater : MonoBehaviour {
         SwitchModel();
     }
     /// <summary>
-    /// The class string is saved immediately, so ReClothes sees it even if SetValueCharaterbuyOK is
-    /// never called; the index key is not touched.
+    /// The class string is saved immediately with that class's index, so ReClothes and the next
+    /// Start see a matching pair even if SetValueCharaterbuyOK is never called.
     /// </summary>
     public void ChangerMJKorSJS(bool isMJK)
     {
@@ -213,11 +213,13 @@ public class ShopCharater : MonoBehaviour {
         {
             m_type = TypeCharater.MKJ;
             PlayerPrefs.SetString("TypeCharacter", "MJK");
+            PlayerPrefs.SetInt("IdSCharacter", indexMJK);
         }
         else
         {
             m_type = TypeCharater.SJS;
             PlayerPrefs.SetString("TypeCharacter", "SJS");
+            PlayerPrefs.SetInt("IdSCharacter", indexSJS);
         }
         SwitchModel();
     }

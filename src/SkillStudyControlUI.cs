@@ -146,6 +146,8 @@ public class SkillStudyControlUI : MonoBehaviour {
 	//学习技能
 	public void LearnSkillButton ()
 	{
+		// A skill already learned is not paid for again.
+		if(PlayerPrefs.GetString(myOnClickSkill.ToString(),string.Empty) == "Yes") return;
 		// Gold is checked before LearnSkill and ReduceGold, so a failed check changes nothing.
 		int Gold = int.Parse(ReturnParamString(myC_property.CharacterType,myOnClickSkill,"学习消耗金币"));
 		if(myC_property.Gold < Gold)
@@ -163,14 +165,14 @@ public class SkillStudyControlUI : MonoBehaviour {
 	//on click 技能icon
 	public void OnClickSkillIcon (Vector3 myT)
 	{
-		// The unlock text is shown even for a locked skill; the early return below then skips the
-		// rest of the menu setup.
+		// The unlock text is shown even for a locked skill; the early return below then closes the
+		// menu and skips the rest of its setup.
 		int Level = int.Parse(ReturnParamString(myC_property.CharacterType,myOnClickSkill,"解锁等级"));
 		//技能解锁显示
 		SkillLab.gameObject.SetActive(true);
 		SkillLab.text = "Unlock Level " + Level.ToString() + "：" + ReturnParamString(myC_property.CharacterType,myOnClickSkill,"技能说明");
 
-		if(myC_property.C_property.Level < Level) return;
+		if(myC_property.C_property.Level < Level) { MenuGa.SetActive(false); return; }
 
 		// A skill counts as learned when PlayerPrefs holds "Yes" under its enum name. For an
 		// unlearned skill the learn button is centred at x 0 and the shortcut button is hidden;
@@ -190,6 +192,7 @@ public class SkillStudyControlUI : MonoBehaviour {
 
 		IsLearnSkillTab.SetActive(PlayerPrefs.GetString(myOnClickSkill.ToString(), string.Empty) == "Yes"? true:false);
 
+		MenuGa.SetActive(true);
 		MenuGa.transform.position = myT;
 		// Depth 15 lifts the clicked icon above the others at 12, while the placement area is
 		// dimmed to 30% alpha.

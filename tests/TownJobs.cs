@@ -121,11 +121,22 @@ namespace GameTests
             Assert.Equal(0, PlayerPrefs.GetInt("MJK_Woman2"));
             Do("touch 900 400", "frames 1", "touch 800 400", "frames 5", "release");
             Assert.NotEqual(0f, shop.m_currcharater.transform.eulerAngles.y);
+            Do("touch 900 400", "frames 1", "touch 1000 400", "frames 5", "release");
+            Assert.Equal(0f, (shop.m_currcharater.transform.eulerAngles.y + 0.01f) % 360f, 1);
             Do("click Models ClickBackCharater", "click SelectButton", "frames 2");
             Assert.Equal("GamePrepare", Application.loadedLevelName);
             Assert.Equal(AtCharacterTypeEnum.MJK_Woman, Player.CharacterType);
             Assert.Equal(1, PlayerPrefs.GetInt("IdSCharacter"));
             Assert.Equal("LV1 Chibi Assassin", Label("CharacterPanel/CharacterTypeAndLevelLabel"));
+
+            NewGame(Prefs);
+            PlayerPrefs.SetInt("SJS_Woman9", 1);
+            Do("click StartButton", "frames 2", "click Models ChangerMJKorSJS false", "click Models ClickBackCharater", "click SelectButton", "frames 2");
+            NewGame(Prefs);
+            Do("click StartButton", "frames 2", "click Models ChangerMJKorSJS true");
+            NewGame(Prefs);
+            Assert.Equal("", Do("click StartButton", "frames 2"));
+            Assert.Equal("MJK_Woman0", Get<ShopCharater>("Models").m_currcharater.name);
         }
 
         [Fact]
@@ -192,15 +203,18 @@ namespace GameTests
         [Fact]
         public void LearningASkillCostsItsGoldAndAShortcutLeavesItsOtherSlot()
         {
-            ToTown();
+            ToTown(5);
+            Assert.StartsWith("no active object", Do("click SkillPanel OnClickSkill1", "click SkillPanel OnClickSkill4", "click LrarnButton"));
             Player.Gold = 100;
-            Do("click SkillPanel OnClickSkill2", "click SkillPanel LearnSkillButton");
+            Do("click SkillPanel OnClickSkill3", "click LrarnButton");
             Assert.StartsWith("Not enough gold", Label("WarningWindow/Content"));
             Player.Gold = 5000;
-            Do("click SkillPanel OnClickSkill3", "click SkillPanel LearnSkillButton");
+            Do("click SkillPanel OnClickSkill3", "click LrarnButton");
             Assert.Equal(3500, Player.Gold);
             Assert.Equal("Yes", PlayerPrefs.GetString("Skill3"));
-            Do("click SkillPanel OnClickSkill1", "click SkillPanel ClickPlaceSkillIcon", "click SkillPanel SaveShortcutsSkill2");
+            Do("click SkillPanel OnClickSkill3", "click LrarnButton");
+            Assert.Equal(3500, Player.Gold);
+            Do("click SkillPanel OnClickSkill1", "click ShortcutsButton", "click SkillPanel SaveShortcutsSkill2");
             Assert.Equal("Skill1", PlayerPrefs.GetString("Skill2IsShortcuts"));
             Assert.Equal("", PlayerPrefs.GetString("Skill1IsShortcuts"));
         }
