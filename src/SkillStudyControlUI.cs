@@ -147,7 +147,7 @@ public class SkillStudyControlUI : MonoBehaviour {
 	public void LearnSkillButton ()
 	{
 		// A skill already learned is not paid for again.
-		if(PlayerPrefs.GetString(myOnClickSkill.ToString(),string.Empty) == "Yes") return;
+		if(myC_property.IsLearnSkill(myOnClickSkill)) return;
 		// Gold is checked before LearnSkill and ReduceGold, so a failed check changes nothing.
 		int Gold = int.Parse(ReturnParamString(myC_property.CharacterType,myOnClickSkill,"学习消耗金币"));
 		if(myC_property.Gold < Gold)
