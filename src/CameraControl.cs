@@ -26,12 +26,12 @@ public class CameraControl : MonoBehaviour {
 	void Start () {
 		AtCharacterPosi = GameObject.Find("CharacterControl").GetComponent<CharacterControl>().AtCharacterPrefab.transform;
 		//得到所有移动限定组件；
-		int num = 1;
-		GameObject tempPosiObj = GameObject.Find("CameraLimitMove" + num);
+		int limitIndex = 1;
+		GameObject tempPosiObj = GameObject.Find("CameraLimitMove" + limitIndex);
 		while(tempPosiObj != null) {			
 			LimitPosi.Add(tempPosiObj.transform.position);
-			num++;
-			tempPosiObj = GameObject.Find("CameraLimitMove" + num);
+			limitIndex++;
+			tempPosiObj = GameObject.Find("CameraLimitMove" + limitIndex);
 		}
 
 		CameraPosiSize = GameObject.Find("_InitCharacter").GetComponent<ScreenDataControl>().CameraPosiSize;

@@ -325,7 +325,7 @@ public class CharacterControl : MonoBehaviour {
 			
 			
 			//当场景没有怪存在时状态还处于受伤状态  判断 把受伤状态让出
-			if(EnemyCreateControl.EnemtSumNumBer == 0)
+			if(EnemyCreateControl.EnemySumNumber == 0)
 			{
 				Damage = false;
 			}

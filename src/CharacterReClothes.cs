@@ -90,7 +90,7 @@ public class CharacterReClothes : MonoBehaviour {
 	}
 
 	//use select shapes and the last edit
-	public void UpdateMoelselelct(int id) {
+	public void UpdateModelSelect(int id) {
 		//change the character index
 		AtCharacterIndex = id;
 

@@ -89,7 +89,7 @@ public class EnemyAI : MonoBehaviour
 	private float attackWaitTime;
 	private AttackTypeEnum atAttackType;
 	private bool atAttackIsRelease;
-	private int Aindex;
+	private int attackIndex;
 	private bool IsPlayFall;
 	
 	// Use this for initialization
@@ -238,18 +238,18 @@ public class EnemyAI : MonoBehaviour
 			if(atAttackIsRelease)
 			{		
 				atAttackIsRelease=false;
-				Aindex=UnityEngine.Random.Range(0,attackSize); //随机产生释放技能
-				COffsetPosiY=AttackOffsetPosiYS[Aindex];
-				COffsetPosiX=CharacterPosi.position.x>transform.position.x?-AttackOffsetPosiXS[Aindex]:AttackOffsetPosiXS[Aindex];
+				attackIndex=UnityEngine.Random.Range(0,attackSize); //随机产生释放技能
+				COffsetPosiY=AttackOffsetPosiYS[attackIndex];
+				COffsetPosiX=CharacterPosi.position.x>transform.position.x?-AttackOffsetPosiXS[attackIndex]:AttackOffsetPosiXS[attackIndex];
 			}
 			
 			
-			if(Vector2.Distance(new Vector2(transform.position.x,transform.position.y),new Vector2(CharacterPosi.position.x,CharacterPosi.position.y))<=myAttackControl.MaxAttackDist[Aindex])
+			if(Vector2.Distance(new Vector2(transform.position.x,transform.position.y),new Vector2(CharacterPosi.position.x,CharacterPosi.position.y))<=myAttackControl.MaxAttackDist[attackIndex])
 			{	
 			 	if(attackWaitTime<=0)
 				{
-	 				myAttackControl.SkillInAttackParameterSet(transform.position,Aindex==0?"Attack":"Skill"+Aindex);
-					Attack[Aindex]=true;
+	 				myAttackControl.SkillInAttackParameterSet(transform.position,attackIndex==0?"Attack":"Skill"+attackIndex);
+					Attack[attackIndex]=true;
 					atAttackIsRelease=true;
 				}
 				else
@@ -274,12 +274,12 @@ public class EnemyAI : MonoBehaviour
 		{
 			COffsetPosiX=COffsetPosiY=0;
 			 
-			int OnePosiTempBool=0;
+			int enrageRollMax=0;
 		 
 			//随机产生进入激怒状态
-			OnePosiTempBool=isOnePosi?5:2;
+			enrageRollMax=isOnePosi?5:2;
 			
-			int tmpint=UnityEngine.Random.Range(1,11);
+			int enrageRoll=UnityEngine.Random.Range(1,11);
 			
 			if(isReachMovePosi)//等待
 			{
@@ -302,7 +302,7 @@ public class EnemyAI : MonoBehaviour
 				//产生移动位置
 				if(idleWaitTime<=0f)
 				{
-					isEnrageSelf=tmpint>=1&&tmpint<=OnePosiTempBool?true:false;
+					isEnrageSelf=enrageRoll>=1&&enrageRoll<=enrageRollMax?true:false;
 					
 					if(isEnrageSelf&&!isOnePosi)
 					{

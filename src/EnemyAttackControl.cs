@@ -56,18 +56,18 @@ public class EnemyAttackControl : MonoBehaviour {
 		
 		if (GetComponent<Animator>()==null)
 		{
-			foreach (Transform cha in transform)
+			foreach (Transform child in transform)
 			{
 				
 				
-				myDamageAnimControl=cha.GetComponent<DamageAnimControl>();
+				myDamageAnimControl=child.GetComponent<DamageAnimControl>();
 				
-				foreach (Transform peta in cha)
+				foreach (Transform grandchild in child)
 				{
 					
-					if (peta.GetComponent<Animator>()!=null)
+					if (grandchild.GetComponent<Animator>()!=null)
 					{
-						myEnemyAnim=peta.GetComponent<Animator>();
+						myEnemyAnim=grandchild.GetComponent<Animator>();
 					}
 				}
 			}
@@ -142,7 +142,7 @@ public class EnemyAttackControl : MonoBehaviour {
 		Debug.Log("Moster die");
 		
 
-		EnemyCreateControl.EnemtSumNumBer--;
+		EnemyCreateControl.EnemySumNumber--;
 
 		if (gameObject.tag=="BossTag")
 		{
@@ -262,15 +262,15 @@ public class EnemyAttackControl : MonoBehaviour {
 							}
 							if (ele.Name=="伤害时间")
 							{
-								hurtTime=CreateStrReturnIntArray(ele.InnerText);
+								hurtTime=CreateStrReturnFloatArray(ele.InnerText);
 							}
 							if (ele.Name=="伤害百分比")
 							{
-								hurtPercent=CreateStrReturnIntArray(ele.InnerText);
+								hurtPercent=CreateStrReturnFloatArray(ele.InnerText);
 							}
 							if (ele.Name=="击打停留时间")
 							{
-								hurtWallTime=CreateStrReturnIntArray(ele.InnerText);
+								hurtWallTime=CreateStrReturnFloatArray(ele.InnerText);
 							}
 
 						}
@@ -424,7 +424,7 @@ public class EnemyAttackControl : MonoBehaviour {
 	}
 	
 	
-	float[] CreateStrReturnIntArray(string createStr)
+	float[] CreateStrReturnFloatArray(string createStr)
 	{
 		int lengthCount=0;
 		for (int i=0;i<createStr.Length;i++)
@@ -435,7 +435,7 @@ public class EnemyAttackControl : MonoBehaviour {
 				lengthCount++;
 			}
 		}
-		float [] IntArray=new float[lengthCount+1];
+		float [] floatArray=new float[lengthCount+1];
 		string tempStr=string.Empty;
 		lengthCount=0;
 		for (int i=0;i<createStr.Length;i++)
@@ -447,7 +447,7 @@ public class EnemyAttackControl : MonoBehaviour {
 				tempStr+=createStr[i];
 				
 				
-				IntArray[lengthCount]=float.Parse(tempStr,CultureInfo.InvariantCulture);
+				floatArray[lengthCount]=float.Parse(tempStr,CultureInfo.InvariantCulture);
 				lengthCount++;
 				tempStr=string.Empty;
 			}
@@ -456,7 +456,7 @@ public class EnemyAttackControl : MonoBehaviour {
 				tempStr+=createStr[i];
 			}
 		}
-		return IntArray;
+		return floatArray;
 		
 	}
 	

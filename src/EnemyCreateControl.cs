@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class EnemyCreateControl : MonoBehaviour {
-	public static int EnemtSumNumBer;							/*敌人总数量*/
+	public static int EnemySumNumber;							/*敌人总数量*/
 	public UITexture BackTexture;								/*背景图片纹理*/
 	private CharacterAttackControl myCharacterAttackControl;	/*人物攻击脚本*/
 	private CharacterControl myControl;							/*人物控制脚本*/
@@ -37,7 +37,7 @@ public class EnemyCreateControl : MonoBehaviour {
 		BackTexture.SetAnchor (BackTexture.transform.parent.gameObject , 0 , 0 , myScreendata.AnchorsRight , 0);
 		/*随机声音*/
 		atPlayerBackSoundTime = Random.Range (MinPlayerBackSoundTime , MaxPlayerBackSoundTime);
-		EnemtSumNumBer = 0;
+		EnemySumNumber = 0;
 	}
 
 	/*行动*/
@@ -59,7 +59,7 @@ public class EnemyCreateControl : MonoBehaviour {
 				CreateEnemy (myCameraCoontrol.LimitPosi[i+1]);
 			}
 		}
-		if (EnemtSumNumBer == 0 && AtLevelIndex != myScreendata.CameraPosiSize - 1) 
+		if (EnemySumNumber == 0 && AtLevelIndex != myScreendata.CameraPosiSize - 1) 
 		{
 			for (int i = 0 ; i < IsCreateMonster.Length ; i++) 
 			{
@@ -84,7 +84,7 @@ public class EnemyCreateControl : MonoBehaviour {
 
 			myCharacterAttackControl.EnemyList.Add(newEnemyModel);
 
-			EnemtSumNumBer++;
+			EnemySumNumber++;
 		}
 	}
 
@@ -136,7 +136,7 @@ public class EnemyCreateControl : MonoBehaviour {
 				
 				myCharacterAttackControl.EnemyList.Add(newEnemyModel);
 				
-				EnemtSumNumBer++;
+				EnemySumNumber++;
 			}		 	
 		}
 	}

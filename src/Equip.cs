@@ -251,9 +251,9 @@ public class Equip : MonoBehaviour
 		Explain=ExcelRead.ReadExcel(3,FixedIndexY);
 		
 		EquipFixedPropertyName[0]=BasePropertyEnum.Might.ToString();
-		EquipFixedPropertyValue[0]=TweenMaxMinProperty(ExcelRead.ReadExcel(equipXFixed1,FixedIndexY));
+		EquipFixedPropertyValue[0]=RandomMinMaxProperty(ExcelRead.ReadExcel(equipXFixed1,FixedIndexY));
 		EquipFixedPropertyName[1]=SecondPropertyEnum.GJL.ToString();
-		EquipFixedPropertyValue[1]=TweenMaxMinProperty(ExcelRead.ReadExcel(equipXFixed2,FixedIndexY));
+		EquipFixedPropertyValue[1]=RandomMinMaxProperty(ExcelRead.ReadExcel(equipXFixed2,FixedIndexY));
 		
 		if(EquipQuality!=EquipQualityEnum.White && EquipQuality!=EquipQualityEnum.Blue)
 		{
@@ -280,7 +280,7 @@ public class Equip : MonoBehaviour
 				{
 					str=SecondPropertyEnum.MZ.ToString();
 				}
-				temp=TweenMaxMinProperty(ExcelRead.ReadExcel(randomX,FixedIndexY));
+				temp=RandomMinMaxProperty(ExcelRead.ReadExcel(randomX,FixedIndexY));
 				
 				EquipSecondPropertyName[i]=str;
 				
@@ -421,10 +421,10 @@ public class Equip : MonoBehaviour
 		int rand2=Random.Range(SecondPropertyIndexXBegin,SecondPropertyIndexXEnd+1);
 		
 		EquipFixedPropertyName[0]=JudegPropertyName(rand1);
-		EquipFixedPropertyValue[0]=TweenMaxMinProperty(ExcelRead.ReadExcel(rand1,FixedIndexY));
+		EquipFixedPropertyValue[0]=RandomMinMaxProperty(ExcelRead.ReadExcel(rand1,FixedIndexY));
 		
 		EquipFixedPropertyName[1]=JudegPropertyName(rand2);
-		EquipFixedPropertyValue[1]=TweenMaxMinProperty(ExcelRead.ReadExcel(rand2,FixedIndexY));  
+		EquipFixedPropertyValue[1]=RandomMinMaxProperty(ExcelRead.ReadExcel(rand2,FixedIndexY));  
 		
 		if(EquipQuality==EquipQualityEnum.PurPle)
 		{
@@ -442,7 +442,7 @@ public class Equip : MonoBehaviour
 			rand1=Random.Range(SecondPropertyIndexXBegin,SecondPropertyIndexXEnd+1);
 			rand2=Random.Range(SecondPropertyIndexXBegin,SecondPropertyIndexXEnd+1);
 			EquipSecondPropertyName[i]=JudegPropertyName(rand1);
-			EquipSecondPropertyValue[i]=TweenMaxMinProperty(ExcelRead.ReadExcel(rand1,FixedIndexY));
+			EquipSecondPropertyValue[i]=RandomMinMaxProperty(ExcelRead.ReadExcel(rand1,FixedIndexY));
 		}
 	}
 	
@@ -511,34 +511,34 @@ public class Equip : MonoBehaviour
 		return string.Empty;
 	}
 	
-	float TweenMaxMinProperty(string str)
+	float RandomMinMaxProperty(string str)
 	{   
 		
-		string s1=string.Empty;
-		string s2=string.Empty;
+		string maxStr=string.Empty;
+		string minStr=string.Empty;
 		int x=0;
 		for(;x<str.Length && str[x]!='~';x++)
 		{
-			s2+=str[x];
+			minStr+=str[x];
 		}
 		if(x==str.Length)
 		{
-			s1=s2;
+			maxStr=minStr;
 		}
 		x++;
 		//值起始
 		for(;x<str.Length ;x++)
 		{
-			s1+=str[x];
+			maxStr+=str[x];
 		}
 		
-		if(s2==s1)
+		if(minStr==maxStr)
 		{
-			return float.Parse(s1,CultureInfo.InvariantCulture);
+			return float.Parse(maxStr,CultureInfo.InvariantCulture);
 		}
 		else
 		{
-			return  Random.Range(float.Parse(s2,CultureInfo.InvariantCulture),float.Parse(s1,CultureInfo.InvariantCulture))  ;
+			return  Random.Range(float.Parse(minStr,CultureInfo.InvariantCulture),float.Parse(maxStr,CultureInfo.InvariantCulture))  ;
 		}
 	}
 

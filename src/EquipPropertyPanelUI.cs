@@ -30,12 +30,12 @@ public class EquipPropertyPanelUI : MonoBehaviour {
 	public Transform myUIRoot;
 	
 	private Equip AtEquip;
-	private EquipFitOutUI myFutIytUI;
+	private EquipFitOutUI myFitOutUI;
 	private CharacterProperty myProperty;
 	private CharacterKnapsack myKnapsack;
 	
 	void Start () {
-		myFutIytUI = GameObject.Find("ControlScript").GetComponent<EquipFitOutUI>();
+		myFitOutUI = GameObject.Find("ControlScript").GetComponent<EquipFitOutUI>();
 		myProperty = GameObject.Find("_InitCharacter").GetComponent<CharacterProperty>();
 		myKnapsack = GameObject.Find("_InitCharacter").GetComponent<CharacterKnapsack>();
 		gameObject.transform.localPosition = new Vector3(10000, 0, 0);
@@ -200,7 +200,7 @@ public class EquipPropertyPanelUI : MonoBehaviour {
 			Camera.main.audio.PlayOneShot(EquipPutAudio);
 			
 			// Equip on the character
-			myFutIytUI.EquipFitOut(AtEquip);
+			myFitOutUI.EquipFitOut(AtEquip);
 			
 			// Switch status
 			myKnapsack.GetEquipItem(AtEquip.EquipType, AtEquip.EquipID).IsFitOut = true;
@@ -208,7 +208,7 @@ public class EquipPropertyPanelUI : MonoBehaviour {
 			
 			Camera.main.audio.PlayOneShot(EquipOutAudio);
 			
-			myFutIytUI.EquipUnloadOut(AtEquip);
+			myFitOutUI.EquipUnloadOut(AtEquip);
 		}
 
 		gameObject.transform.localPosition = new Vector3(10000, 0, 0);

@@ -14,12 +14,12 @@ public class KnapsackGoodsCreate : MonoBehaviour
     public GameObject[] PropGa = new GameObject[System.Enum.GetValues(typeof(PropEnum)).Length];
     public UILabel[] PropLa = new UILabel[System.Enum.GetValues(typeof(PropEnum)).Length];
 
-	private EquipFitOutUI myFutIytUI;
+	private EquipFitOutUI myFitOutUI;
 	private CharacterKnapsack myKnapsack;
 	void Start ()
 	{
 		myKnapsack = GameObject.Find ("_InitCharacter").GetComponent<CharacterKnapsack>();
-		myFutIytUI = GameObject.Find ("ControlScript").GetComponent<EquipFitOutUI> ();
+		myFitOutUI = GameObject.Find ("ControlScript").GetComponent<EquipFitOutUI> ();
 
         UpdatePropUI();        
         UpdateKnapsackEquipUI();
@@ -89,9 +89,9 @@ public class KnapsackGoodsCreate : MonoBehaviour
     {
         for (int i = 0; i < System.Enum.GetValues(typeof(PropEnum)).Length; i++)
         {
-            int aa = myKnapsack.GetPropValue((PropEnum)i);
-            PropLa[i].text = aa.ToString();
-            if (aa <= 0)
+            int count = myKnapsack.GetPropValue((PropEnum)i);
+            PropLa[i].text = count.ToString();
+            if (count <= 0)
             {
                 PropGa[i].SetActive(false);
             }
@@ -115,7 +115,7 @@ public class KnapsackGoodsCreate : MonoBehaviour
                 GameObject EquipPro = CreateKnapsackEquipItem(list[j]);
                 if (list[j].IsFitOut)
                 {
-                    myFutIytUI.EquipFitOut(EquipPro.GetComponent<Equip>());
+                    myFitOutUI.EquipFitOut(EquipPro.GetComponent<Equip>());
                     continue;
                 }
             }

@@ -40,7 +40,7 @@ public class ReClothes : MonoBehaviour
     /// True selects the _Man members of AtCharacterTypeEnum. SetMan sets it, SetWoman clears it,
     /// and ClickMJK and ClickSJS read it.
     /// </summary>
-    bool manISwoman;
+    bool isMan;
 
     /// <summary>
     /// One flag per model index 0 to 7, set by UpdateIsOwnModel from owned orange weapons;
@@ -71,11 +71,11 @@ public class ReClothes : MonoBehaviour
         
        GameObject go = Resources.Load("Prefabs/1", typeof(GameObject)) as GameObject ;
 
-        // Reapplies the saved class. manISwoman is still false here unless SetMan has already run,
+        // Reapplies the saved class. isMan is still false here unless SetMan has already run,
         // so this picks the _Woman member, and SetBoy sets the sex 0.1 s later.
         if (PlayerPrefs.GetString("TypeCharacter") == "MJK")
         {
-            if (manISwoman)
+            if (isMan)
             {
                 myClothes.AtCharacterType = AtCharacterTypeEnum.MJK_Man;
             }
@@ -87,7 +87,7 @@ public class ReClothes : MonoBehaviour
         }
         else if (PlayerPrefs.GetString("TypeCharacter") == "SJS")
         {
-            if (manISwoman)
+            if (isMan)
             {
                 myClothes.AtCharacterType = AtCharacterTypeEnum.SJS_Man;
             }
@@ -109,7 +109,7 @@ public class ReClothes : MonoBehaviour
         }
         Debug.Log(PlayerPrefs.GetInt("IdSCharacter"));
         // The saved index is applied before the rebuild so the respawned preview uses it.
-        myClothes.UpdateMoelselelct(PlayerPrefs.GetInt("IdSCharacter"));
+        myClothes.UpdateModelSelect(PlayerPrefs.GetInt("IdSCharacter"));
 
         UpdateInstantiateModel();
 
@@ -139,7 +139,7 @@ public class ReClothes : MonoBehaviour
     /// Same as SetBoy, but takes the sex from an AtCharacterTypeEnum member and uses a delay chosen
     /// by the caller.
     /// </summary>
-    IEnumerator SetDefatluManWoman(AtCharacterTypeEnum myType, float waitTime)
+    IEnumerator SetDefaultManWoman(AtCharacterTypeEnum myType, float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         if (myType == AtCharacterTypeEnum.MJK_Man || myType == AtCharacterTypeEnum.SJS_Man)
@@ -158,7 +158,7 @@ public class ReClothes : MonoBehaviour
     /// </summary>
     public void SetMan()
     {
-        manISwoman = true;
+        isMan = true;
 
         if (myClothes.AtCharacterType == AtCharacterTypeEnum.SJS_Woman)
         {
@@ -174,7 +174,7 @@ public class ReClothes : MonoBehaviour
 
     public void SetWoman()
     {
-        manISwoman = false;
+        isMan = false;
 
         if (myClothes.AtCharacterType == AtCharacterTypeEnum.SJS_Man)
         {
@@ -189,18 +189,18 @@ public class ReClothes : MonoBehaviour
     }
 
     /// <summary>
-    /// Switches the class while keeping the current sex from manISwoman.
+    /// Switches the class while keeping the current sex from isMan.
     /// </summary>
     public void ClickMJK()
     {
-        myClothes.AtCharacterType = manISwoman ? AtCharacterTypeEnum.MJK_Man : AtCharacterTypeEnum.MJK_Woman;
+        myClothes.AtCharacterType = isMan ? AtCharacterTypeEnum.MJK_Man : AtCharacterTypeEnum.MJK_Woman;
 
         UpdateInstantiateModel();
     }
 
     public void ClickSJS()
     {
-        myClothes.AtCharacterType = manISwoman ? AtCharacterTypeEnum.SJS_Man : AtCharacterTypeEnum.SJS_Woman;
+        myClothes.AtCharacterType = isMan ? AtCharacterTypeEnum.SJS_Man : AtCharacterTypeEnum.SJS_Woman;
 
         UpdateInstantiateModel();
     }
@@ -222,7 +222,7 @@ public class ReClothes : MonoBehaviour
             i = 7;
         }
 
-        myClothes.UpdateMoelselelct(i);
+        myClothes.UpdateModelSelect(i);
 
         UpdateInstantiateModel();
     }
@@ -259,7 +259,7 @@ public class ReClothes : MonoBehaviour
         Debug.Log("Changer");
         // The loop always breaks, since 8 steps always reach 0, so i here equals the stored
         // AtCharacterIndex.
-        myClothes.UpdateMoelselelct(i);
+        myClothes.UpdateModelSelect(i);
 
         UpdateInstantiateModel();
     }

@@ -44,9 +44,9 @@ public class ScreenDataControl : MonoBehaviour {
 	/*读取关卡设计文档*/
 	void Start () 
 	{
-		TextAsset sanguo = (TextAsset)Resources.Load("关卡设计" , typeof(TextAsset));
-		if (sanguo != null) {
-						xmlDoc.Load (new MemoryStream (sanguo.bytes));
+		TextAsset levelTable = (TextAsset)Resources.Load("关卡设计" , typeof(TextAsset));
+		if (levelTable != null) {
+						xmlDoc.Load (new MemoryStream (levelTable.bytes));
 				}
 	}
 	

@@ -69,7 +69,7 @@ public class ShopGoodsCreate : MonoBehaviour
         { RandomLvINit = 5; }           
 
         if (RandomLvINit > 80) { RandomLvINit = 80; }
-        ShopEquip.GetComponent<Equip>().InitEquip(myType, RandomLvINit, RandowmEquipQuality());
+        ShopEquip.GetComponent<Equip>().InitEquip(myType, RandomLvINit, RandomEquipQuality());
         ShopEquip.transform.parent = parentGrid.transform;
         ShopEquip.transform.localPosition = Vector3.zero;
         ShopEquip.transform.localScale = parentGrid.transform.localScale;
@@ -101,7 +101,7 @@ public class ShopGoodsCreate : MonoBehaviour
     /// 随机装备品质
     /// </summary>
     /// <returns>The quality.</returns>
-    private EquipQualityEnum RandowmEquipQuality ()
+    private EquipQualityEnum RandomEquipQuality ()
 	{
 		int RandomQua = Random.Range (1, 11);
 		

@@ -8,18 +8,18 @@ public class testLevel : MonoBehaviour {
          	
     public int a1;
     public int a2;
-    ScreenDataControl myc;
+    ScreenDataControl screenData;
 	
 ///修改关卡 怪物使用的属性方式
 	void Start () {
-        myc = GameObject.Find("_InitCharacter").GetComponent<ScreenDataControl>();
-        myc.AtLevelBossMonster = new MonsterProperty();
-        myc.AtLevelMonsters.Clear();
+        screenData = GameObject.Find("_InitCharacter").GetComponent<ScreenDataControl>();
+        screenData.AtLevelBossMonster = new MonsterProperty();
+        screenData.AtLevelMonsters.Clear();
 	}
 
     public void LoadLevel()
     {
-        myc.InitLevelProperty(a1, a2, ScreenRankEnum.Common);
+        screenData.InitLevelProperty(a1, a2, ScreenRankEnum.Common);
     }
 	
 	void Update () {
