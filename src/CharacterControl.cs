@@ -339,7 +339,7 @@ public class CharacterControl : MonoBehaviour {
 	void setAnim()
 	{
 		//调整动作
-		myCharacterAnim.speed = Attack?1 * attackSpeedProperty:1;
+		myCharacterAnim.speed = Attack?attackSpeedProperty:1;
 		
 		myCharacterAnim.SetBool("Run",Run);
 		myCharacterAnim.SetBool("Damage",Damage);
@@ -591,7 +591,7 @@ public class CharacterControl : MonoBehaviour {
 		
 		
 		
-		if(myC_property.IsLearnSkill((CharacterSkillEnum)System.Enum.Parse(typeof (CharacterSkillEnum),skill1 )) && myC_AttackControl.IsEnoughMPReleaseSkill(skill1) && atSkillCoolingTime[skillIndex] <= 0)
+		if(myC_property.IsLearnSkill((CharacterSkillEnum)skillIndex) && myC_AttackControl.IsEnoughMPReleaseSkill(skill1) && atSkillCoolingTime[skillIndex] <= 0)
 		{
 			 SkillAnim[skillIndex] = true;
 		}
@@ -603,7 +603,7 @@ public class CharacterControl : MonoBehaviour {
 			return;
 		int skillIndex = (int)System.Enum.Parse(typeof (CharacterSkillEnum),skill2 );
 		
-		if(myC_property.IsLearnSkill((CharacterSkillEnum)System.Enum.Parse(typeof (CharacterSkillEnum),skill2 )) && myC_AttackControl.IsEnoughMPReleaseSkill(skill2)&& atSkillCoolingTime[skillIndex] <= 0)
+		if(myC_property.IsLearnSkill((CharacterSkillEnum)skillIndex) && myC_AttackControl.IsEnoughMPReleaseSkill(skill2)&& atSkillCoolingTime[skillIndex] <= 0)
 		{
 			 SkillAnim[skillIndex] = true;
 		}
@@ -615,7 +615,7 @@ public class CharacterControl : MonoBehaviour {
 			return;
 		int skillIndex = (int)System.Enum.Parse(typeof (CharacterSkillEnum),skill3 );
 		
-		if(myC_property.IsLearnSkill((CharacterSkillEnum)System.Enum.Parse(typeof (CharacterSkillEnum),skill3 )) && myC_AttackControl.IsEnoughMPReleaseSkill(skill3) && atSkillCoolingTime[skillIndex] <= 0)
+		if(myC_property.IsLearnSkill((CharacterSkillEnum)skillIndex) && myC_AttackControl.IsEnoughMPReleaseSkill(skill3) && atSkillCoolingTime[skillIndex] <= 0)
 		{
 			 SkillAnim[skillIndex] = true;
 		}

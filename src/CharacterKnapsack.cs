@@ -99,7 +99,6 @@ public class CharacterKnapsack : MonoBehaviour {
 
     //取得该装备值
     public Equip GetEquipItem(EquipTypeEnum myType, int ID) {
-        Equip myEquip = new Equip();
         switch (myType) {
             case EquipTypeEnum.Weapon:
                 return EquipItem(WeaponItem, ID);

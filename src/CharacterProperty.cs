@@ -142,8 +142,7 @@ public class CharacterProperty : MonoBehaviour {
 		if(IsCharacterEquip[(int)myType])
 			return CharacterEquip[(int)myType];
 		
-		Equip noEquip = new Equip();
-		return noEquip;
+		return new Equip();
 	}
 
 	//|Get the ,Equip out
@@ -234,9 +233,9 @@ public class CharacterProperty : MonoBehaviour {
 		   myPropertyName == BasePropertyEnum.Nimbleness.ToString() ||
 		   myPropertyName == BasePropertyEnum.Willpower.ToString() ||
 		    myPropertyName == BasePropertyEnum.Wit.ToString()) {
-			C_property.Add_EquipBasePropertyValue((BasePropertyEnum)(int)System.Enum.Parse(typeof(BasePropertyEnum), myPropertyName),(int)myPropertyValue);
+			C_property.Add_EquipBasePropertyValue((BasePropertyEnum)System.Enum.Parse(typeof(BasePropertyEnum), myPropertyName),(int)myPropertyValue);
 		}else{
-			C_property.Add_EquipSecondPropertyValue((SecondPropertyEnum)(int)System.Enum.Parse(typeof(SecondPropertyEnum), myPropertyName),myPropertyValue);
+			C_property.Add_EquipSecondPropertyValue((SecondPropertyEnum)System.Enum.Parse(typeof(SecondPropertyEnum), myPropertyName),myPropertyValue);
 		}
 	}
 }

@@ -106,7 +106,6 @@ public class CharacterReClothes : MonoBehaviour {
 	//-----------------------------------------------------
 	//change Hair model
 	public Mesh GetHairMesh () {
-		Mesh result = null;
 		string path = "CharacterModel/";
 		switch(AtCharacterType) {
 		case AtCharacterTypeEnum.MJK_Man:
@@ -125,9 +124,7 @@ public class CharacterReClothes : MonoBehaviour {
 
 		//GetModel
 		GameObject myModel = Resources.Load(path,typeof(GameObject)) as GameObject;
-		result = myModel.GetComponent<MeshPrefab>().mesh;
-
-		return result;
+		return myModel.GetComponent<MeshPrefab>().mesh;
 	}
 	//change Hair Texture
 	public Texture2D GetHairTexture () {
@@ -148,9 +145,7 @@ public class CharacterReClothes : MonoBehaviour {
 		}
 
 		//GetModel
-		Texture2D myTexture = Resources.Load(path,typeof(Texture2D)) as Texture2D;
-		
-		return myTexture;
+		return Resources.Load(path,typeof(Texture2D)) as Texture2D;
 	}
 
 	//change Weapon Model

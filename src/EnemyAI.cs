@@ -274,10 +274,9 @@ public class EnemyAI : MonoBehaviour
 		{
 			COffsetPosiX=COffsetPosiY=0;
 			 
-			int enrageRollMax=0;
 		 
 			//随机产生进入激怒状态
-			enrageRollMax=isOnePosi?5:2;
+			int enrageRollMax=isOnePosi?5:2;
 			
 			int enrageRoll=UnityEngine.Random.Range(1,11);
 			

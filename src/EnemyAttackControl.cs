@@ -381,9 +381,7 @@ public class EnemyAttackControl : MonoBehaviour {
 				float AtHB=myControl.myC_property.C_property.GetSecondPropertyValue(SecondPropertyEnum.HB);
 				
 				
-				ReduceHPStruct myReduceHP=new ReduceHPStruct();
-				
-				myReduceHP=numerationTwicReduceHP(reduceHP,AtBJ,AtMZ,AtHB);
+				ReduceHPStruct myReduceHP=numerationTwicReduceHP(reduceHP,AtBJ,AtMZ,AtHB);
 				
 				if (myReduceHP.reduceHP>0)
 				{

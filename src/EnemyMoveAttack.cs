@@ -49,8 +49,7 @@ public class EnemyMoveAttack : MonoBehaviour {
 				int reducehp = (int)(myEnemyProperty.ATK - myControl.myC_property.C_property.GetSecondPropertyValue(SecondPropertyEnum.FYL) / 3f);
 				reducehp = (int)(reducehp * hurtPercent);
 				
-				ReduceHPStruct andHP = new ReduceHPStruct();
-				andHP = numerationTwicReduceHP(reducehp , 0f , 0f , myControl.myC_property.C_property.GetSecondPropertyValue(SecondPropertyEnum.HB)); 
+				ReduceHPStruct andHP = numerationTwicReduceHP(reducehp , 0f , 0f , myControl.myC_property.C_property.GetSecondPropertyValue(SecondPropertyEnum.HB)); 
 
 				myControl.ReduceHP(andHP.reduceHP);
 				myControl.myC_hdTextControl.InstanceText(andHP.effectName + (andHP.reduceHP == 0 ? string.Empty:"-" + andHP.reduceHP.ToString()) , andHP.color);

@@ -263,7 +263,6 @@ public class Equip : MonoBehaviour
 			{
 				int randomX=Random.Range(SecondPropertyIndexXBegin,SecondPropertyIndexXEnd+1);
 				string str=string.Empty;
-				float temp=0f;
 				if(randomX==SecondPropertyIndexXBegin)
 				{
 					str=SecondPropertyEnum.GJL.ToString();
@@ -280,11 +279,10 @@ public class Equip : MonoBehaviour
 				{
 					str=SecondPropertyEnum.MZ.ToString();
 				}
-				temp=RandomMinMaxProperty(ExcelRead.ReadExcel(randomX,FixedIndexY));
 				
 				EquipSecondPropertyName[i]=str;
 				
-				EquipSecondPropertyValue[i]=temp;
+				EquipSecondPropertyValue[i]=RandomMinMaxProperty(ExcelRead.ReadExcel(randomX,FixedIndexY));
 			}
 		}
 		

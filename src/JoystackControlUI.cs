@@ -29,8 +29,7 @@ public class JoystackControlUI : MonoBehaviour
         dis = Vector3.Distance(transform.localPosition,Origin);
         if (dis >= MoveMaxDistance)
         {
-            Vector3 obj = Origin + (transform.localPosition - Origin) * MoveMaxDistance / dis;
-            transform.localPosition = obj;
+            transform.localPosition = Origin + (transform.localPosition - Origin) * MoveMaxDistance / dis;
         }
         if (Vector3.Distance(transform.localPosition, Origin) > ActiveMoveDistance)
         {

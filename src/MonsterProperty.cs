@@ -18,7 +18,6 @@ public struct MonsterProperty {
 		ModelScale = scale;
 		Level = level;
 		Name = name;
-		CreateSize = new int[createSize.Length];
 		CreateSize = createSize;
 		HPMultiply = hpMult;
 		ATKMultiply = atkMult;

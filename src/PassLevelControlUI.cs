@@ -160,8 +160,7 @@ public class PassLevelControlUI : MonoBehaviour
     {
         isCommonFanPai = true;
         BoxCollideShadeCommon.SetActive(true);      /// 遮罩开启      
-        int RandomChance = 0;
-        RandomChance = Random.Range(1, 50);
+        int RandomChance = Random.Range(1, 50);
         if (RandomChance >= 1 && RandomChance <= 30)
         {
             int GoldInt = Random.Range(myC_property.C_property.Level * 80 + 200, myC_property.C_property.Level * 120 + 200);
@@ -212,8 +211,7 @@ public class PassLevelControlUI : MonoBehaviour
         if (myC_property.Gold < NeededGold) { return; }
         myC_property.ReduceGold(NeededGold);
         BoxCollideShadeAdvanced.SetActive(true);
-        int RandomChance = 0;
-        RandomChance = Random.Range(1, 50);
+        int RandomChance = Random.Range(1, 50);
         if (RandomChance >= 1 && RandomChance <= 20)
         {
             int GoldInt = Random.Range(myC_property.C_property.Level * 100 + 200, myC_property.C_property.Level * 150 + 200);

@@ -169,7 +169,6 @@ public class ScreenDataControl : MonoBehaviour {
 	/*怪物输入转换*/
 	public GameObject InMonsterNameReturnGameObject(string name)
 	{
-		GameObject returnGa = null;
 		string path = "Enemy/";
 		switch (name) {
 		case "小飞龙":path += "MicroMonsters/MicroMonsters0";break;
@@ -198,14 +197,12 @@ public class ScreenDataControl : MonoBehaviour {
 		case "高级矮人剑客":path += "MonsterBaseTeam/MonsterBaseTeam11";break;
 		default:break;
 		}
-		returnGa = Resources.Load (path , typeof(GameObject)) as GameObject;
-		return returnGa;
+		return Resources.Load (path , typeof(GameObject)) as GameObject;
 	}
 
 	/*得到Vector3尺寸*/
 	public Vector3 InScaleStringReturnVector3(string Vstr)
 	{
-		Vector3 ve = new Vector3 ();
 		string vString = string.Empty;
 		string vString2 = string.Empty;
 		string vString3 = string.Empty;
@@ -232,8 +229,7 @@ public class ScreenDataControl : MonoBehaviour {
 						vString3 += Vstr [i++];
 				}
 
-		ve = new Vector3(float.Parse(vString,CultureInfo.InvariantCulture) , float.Parse(vString2,CultureInfo.InvariantCulture) , float.Parse(vString3,CultureInfo.InvariantCulture));
-		return ve;
+		return new Vector3(float.Parse(vString,CultureInfo.InvariantCulture) , float.Parse(vString2,CultureInfo.InvariantCulture) , float.Parse(vString3,CultureInfo.InvariantCulture));
 	}
 
 	public int[] CreateStrReturnIntArray(string createStr)
