@@ -28,7 +28,7 @@ public class BuyWindowUI : MonoBehaviour {
 	}
 	
 	public void BuyEquipWindow(int price, string name, Equip myEquip) {
-		gameObject.transform.localPosition = new Vector3(0, 0, 0);
+		gameObject.transform.localPosition = Vector3.zero;
 		myPrice = price;
 		buyEquip = myEquip;
 		Content.text = "You want to use " + price.ToString() + " gold to buy " + ConvertNameItem.Instance.ConverAll(name);

@@ -138,7 +138,7 @@ public class CharacterControl : MonoBehaviour {
 		animControl();
 		CharacterMove();
 		
-		myJoystack.FiexdMovePosiNorm = new Vector3(0,0,0);
+		myJoystack.FiexdMovePosiNorm = Vector3.zero;
 		
 		
 		//设置初始值
@@ -384,7 +384,7 @@ public class CharacterControl : MonoBehaviour {
 		
 		
 		//HUD状态
-		HUDEffect.color = new Color(0,0,0);
+		HUDEffect.color = Color.black;
 		HUDEffect.GetComponent<TweenAlpha>().from = 0;
 		HUDEffect.GetComponent<TweenAlpha>().to = 1;
 		HUDEffect.GetComponent<UIPlayTween>().Play(true);

@@ -71,7 +71,7 @@ public class EquipPropertyPanelUI : MonoBehaviour {
 			break;
 		}
 		
-		gameObject.transform.localPosition = new Vector3(0, 0, 0);
+		gameObject.transform.localPosition = Vector3.zero;
 		EquipName.text = ConvertNameItem.Instance.ConverAll(myEquip.EquipName);
 		EquipName.color = AtColor;
 		string AtEquipType = string.Empty;

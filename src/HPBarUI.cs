@@ -21,7 +21,7 @@ public class HPBarUI : MonoBehaviour {
 	public void UpdateRota(float angle) {
 		if (angle > 0) {
 			bar.fillDirection = UIProgressBar.FillDirection.LeftToRight;
-			LaName.transform.localEulerAngles = new Vector3(0, 0, 0);
+			LaName.transform.localEulerAngles = Vector3.zero;
 			barBack.fillDirection = UIProgressBar.FillDirection.LeftToRight;
 		} else {
 			bar.fillDirection = UIProgressBar.FillDirection.RightToLeft;

@@ -219,7 +219,7 @@ public class SkillStudyControlUI : MonoBehaviour {
 		{
 			PlaceSkillOutGlowGa[i].SetActive(false);
 		}
-		PlaceSkillGa.color = new Color(1,1,1,1f);
+		PlaceSkillGa.color = Color.white;
 		SkillExplain.SetActive(false);
 		PlaceBoxCollideUI.depth = 17;
 	}
@@ -231,7 +231,7 @@ public class SkillStudyControlUI : MonoBehaviour {
 		OnClickShortcutsSkillTab.SetActive(true);
 		PlaceBoxCollideUI.depth = 12;
 		SkillExplain.SetActive(true);
-		PlaceSkillGa.color = new Color(1,1,1,1);
+		PlaceSkillGa.color = Color.white;
 
 		for(int i=0;i<PlaceSkillOutGlowGa.Length;i++)
 		{
@@ -256,7 +256,7 @@ public class SkillStudyControlUI : MonoBehaviour {
 					PlayerPrefs.SetString("Skill"+(i+1).ToString()+"IsShortcuts",string.Empty);
 					PlaceSkillIcon[i].color = new Color(1,1,1,0);
 				}else{
-					PlaceSkillIcon[i].color = new Color(1,1,1,1);
+					PlaceSkillIcon[i].color = Color.white;
 					// Enum.Parse requires the stored name to match a CharacterSkillEnum member.
 					SkillShotcutIcon = ReturnParamString(myC_property.CharacterType,(CharacterSkillEnum)System.Enum.Parse(typeof(CharacterSkillEnum), SkillShotcutName),"图标Name");
 					PlaceSkillIcon[i].spriteName = SkillShotcutIcon;

@@ -11,7 +11,7 @@ public class WarningWindowUI : MonoBehaviour {
 	{
 		Title.text = title;
 		Content.text = content;
-		gameObject.transform.localPosition = new Vector3(0,0,0);
+		gameObject.transform.localPosition = Vector3.zero;
 	}
 	public void HideWindow ()
 	{
